@@ -1,0 +1,59 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Sets story progress once when enabled, then turns itself off; special mode starts from the event
+/// just before the first unhappened one in min..max.
+/// </summary>
+public class setoutEvent : MonoBehaviour
+{
+    public enum m { normal,special}
+    public m mode; 
+    public float initialProcess;
+    public float endProcess=-1;
+    public bool endChange;
+    public int min, max;
+
+    public void checkHappened()
+    {
+        float i;
+        // The loop stops at a null event or past max; on hitting an unhappened event, i is raised
+        // once more before the break.
+        for (i = min; Events.instance.getEvent(i) != null && i <= max; i++)
+        {
+            if (!Events.instance.getEvent(i).happened)
+            {
+                // Progress goes back one step to the last happened event, but not below min; with
+                // min 3 and event 5 unhappened, it becomes 4.
+                initialProcess = i - 1;
+                if (initialProcess < min) initialProcess = min;
+                i++;
+                break;
+            }
+
+        }
+        // If every event was found happened up to max and endChange is set, endProcess is used.
+        if (i > max&&endChange) initialProcess = endProcess;
+    }
+
+    void Update()
+    {
+        if (gameObject.activeInHierarchy)
+        {
+            switch (mode)
+            {
+                case m.normal:
+                    eventManager.setProcess(initialProcess);
+                    gameManager.instance.setProcess("=", initialProcess);
+                    gameObject.SetActive(false);
+                    break;
+                case m.special:
+                    checkHappened();
+                    eventManager.setProcess(initialProcess);
+                    gameManager.instance.setProcess("=", initialProcess);
+                    gameObject.SetActive(false);
+                    break;
+            }
+        }
+    }
+}

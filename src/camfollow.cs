@@ -5,6 +5,10 @@ using UnityEngine;
 /// it closes 10% of the x gap.
 /// </summary>
 public class camfollow: MonoBehaviour {
+    /// <summary>
+    /// The values of mode: normal follows (0), stop divorces (1).
+    /// </summary>
+    public enum camm { normal, stop }
     public Transform target;
     Transform Ptarget;
     Transform Starget;

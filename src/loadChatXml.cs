@@ -19,8 +19,7 @@ public class loadChatXml : MonoBehaviour {
                 string path = Application.streamingAssetsPath;
                 string filename = "e.xml";
                 XmlSerializer xs = new XmlSerializer(typeof(Events));
-                // The path is joined with a backslash, so it assumes Windows-style separators.
-                FileStream fs = new FileStream(path + "\\" + filename, FileMode.Open);
+                FileStream fs = new FileStream(Path.Combine(path, filename), FileMode.Open);
                 XmlReaderSettings settings = new XmlReaderSettings();
                 settings.DtdProcessing = DtdProcessing.Parse;
                 settings.XmlResolver = null;

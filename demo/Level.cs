@@ -469,7 +469,7 @@ public static class Level
         Rend<MeshRenderer>(b);
         Rend<MeshRenderer>(Obj("par", b));
         var reflector = Obj("reflector", b);
-        Box(reflector, new Vector3(0.1f, 0.1f, 0.1f));
+        Box(reflector, new Vector3(0.3f, 0.3f, 0.3f));
         reflector.layer = 9;
         reflector.AddComponent<begin_reflectBullet_eye>();
         delBullet_eye d;

@@ -21,7 +21,7 @@ public class reflectBullet_eye : MonoBehaviour {
 
 		bulRigidbody = GetComponent<Rigidbody> ();
 		shield = gameManager.instance.player.GetComponentInChildren<player_shield> ();		// gameManager.instance.player 指的是player 物件，GetComponentInChildren抓底下的player_shield
-		sr = shield.shine.GetComponentInChildren<shieldReflect> ();							// 抓上層物件 shield 裡面的 shine(碰撞物件) 的 shieldReflect(反射腳本)
+		sr = shield.shine.GetComponentInChildren<shieldReflect> (true);							// 抓上層物件 shield 裡面的 shine(碰撞物件) 的 shieldReflect(反射腳本)
 		cam = gameManager.instance.camera.GetComponent<camfollow> ();						// 抓取攝影機物件
 
 		foreach(Transform tran in this.transform){											// 抓取物件底下名為par的子物件

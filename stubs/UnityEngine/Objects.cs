@@ -97,6 +97,7 @@ namespace UnityEngine
         public T GetComponent<T>() => (T)(object)components.FirstOrDefault(c => c is T && c);
         public Component GetComponent(Type t) => components.FirstOrDefault(c => t.IsInstanceOfType(c) && c);
         public T GetComponentInChildren<T>() => transform.GetComponentInChildren<T>();
+        public T GetComponentInChildren<T>(bool includeInactive) => transform.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>() => transform.GetComponentsInChildren<T>();
         public T GetComponentInParent<T>() => transform.GetComponentInParent<T>();
 
@@ -149,6 +150,7 @@ namespace UnityEngine
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public Component GetComponent(Type t) => gameObject.GetComponent(t);
         public T GetComponentInChildren<T>() => transform.GetComponentInChildren<T>();
+        public T GetComponentInChildren<T>(bool includeInactive) => transform.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>() => transform.GetComponentsInChildren<T>();
         public T GetComponentInParent<T>() => transform.GetComponentInParent<T>();
     }
@@ -256,6 +258,8 @@ namespace UnityEngine
                 foreach (Transform t in c.Walk(includeInactive)) yield return t;
         }
         public new T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
+        public new T GetComponentInChildren<T>(bool includeInactive) =>
+            Walk(includeInactive).SelectMany(t => t.gameObject.components).Where(c => c is T && c).Cast<T>().FirstOrDefault();
         public new T[] GetComponentsInChildren<T>() =>
             Walk(false).SelectMany(t => t.gameObject.components).Where(c => c is T && c).Cast<T>().ToArray();
         public new T GetComponentInParent<T>()
@@ -267,12 +271,6 @@ namespace UnityEngine
                 if (c != null) return c;
             }
             return default;
-        }
-
-        internal override void Cloned(Dictionary<Object, Object> map)
-        {
-            children = children.Select(k => (Transform)map[k]).ToList();
-            if (parentValue != null) parentValue = map.TryGetValue(parentValue, out Object p) ? (Transform)p : null;
         }
     }
 

@@ -215,7 +215,7 @@ public static class Level
 
         // the body that enemy bullets hurt
         var body = Obj("body", p, Vector3.zero, "playerBody");
-        Box(body, new Vector3(0.5f, 1.1f, 0.5f), true);
+        Box(body, new Vector3(0.5f, 1.1f, 0.8f), true);
         var hurted = body.AddComponent<hurted_player>();
         hurted.hurtTime = 0.5f; hurted.proBack = 0.3f; hurted.Back = 5;
 
@@ -342,6 +342,8 @@ public static class Level
 
     // ---- scene 0: the story, an eye enemy and the way out ----
 
+    public static GameObject lookAtTeng;
+
     static void Story()
     {
         // the opening event starts half a second in
@@ -404,7 +406,7 @@ public static class Level
         stop.allow = 4;
         stop._mode = stopCam.mode.right;
 
-        var setCam = Obj("lookAtTeng");
+        var setCam = lookAtTeng = Obj("lookAtTeng");
         setCam.SetActive(false);
         setCam.AddComponent<setCam>().t = global::setCam.target.teng;
 

@@ -383,14 +383,14 @@ public class animations2 : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns 0 while holding cloth, since holding means put-out has finished.
+    /// Returns 1 while holding cloth, since holding means put-out has finished.
     /// </summary>
     public float getPutOutTime()
     {
         var info = movement.GetCurrentAnimatorStateInfo(3);
         if (info.IsName("holdCloth(left)") || info.IsName("holdCloth(right)"))
         {
-            return 0;
+            return 1;
         }
 
         return info.normalizedTime;

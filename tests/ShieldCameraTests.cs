@@ -50,4 +50,144 @@ public class ShieldCameraTests
         Assert.Equal(1f, shield.shieldLife);
         Assert.Empty(Engine.Exceptions);
     }
+
+    [Fact]
+    public void ClothFadesInFromHalfThePutOutClipAndHidesThePlayer()
+    {
+        Game.Load(0);
+        Game.Run(5);
+        Game.Run(2, KeyCode.E);
+        Assert.Equal(2, useTool.instance.ToolID);
+        Animator animator = animations2.instance.movement;
+        var cloth = player_amazingCloth.instance;
+        Input.Hold(KeyCode.L);
+        animator.Play("putOut(right)", 3, 0f);
+        Engine.Step(10);
+        Assert.False(cloth.gameObject.activeSelf);
+        Engine.Step(20);
+        Assert.True(cloth.gameObject.activeSelf && cloth.hideArea.activeSelf && cloth.puttingFlag);
+        animator.Play("holdCloth(right)", 3, 0f);
+        Engine.Step(30);
+        Assert.Equal(1f, cloth.GetComponent<SkinnedMeshRenderer>().material.color.a);
+        Assert.True(cloth.clothFlag);
+        Assert.False(useTool.instance.beSeen());
+        Input.Release(KeyCode.L);
+        animator.Play("replace(right)", 3, 0f);
+        Engine.Step(80);
+        Assert.False(cloth.gameObject.activeSelf || cloth.puttingFlag || cloth.hideArea.activeSelf);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void EyeBulletOnTheBodyHurtsThePlayer()
+    {
+        Game.Load(0);
+        Game.Run(5);
+        var body = Level.player.GetComponentInChildren<hurted_player>();
+        float z = Level.player.transform.position.z;
+        Fire(1.5f);
+        Input.Hold(KeyCode.J);
+        Engine.Step(10);
+        Assert.True(body.hurtFlag);
+        Assert.False(animations2.instance.shooted);
+        Assert.True(Level.player.transform.position.z < z - 0.1f);
+        Assert.Equal(1, GameObject.Find("playerHurtSE").GetComponent<AudioSource>().plays);
+        Assert.Equal("Be Hited=1", Game.Find<Text>("Be hited").text);
+        Engine.Step(30);
+        Input.Release(KeyCode.J);
+        Assert.False(body.hurtFlag);
+        Assert.True(animations2.instance.shooted);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void CameraFollowsVisitsTengStopsAtTheMarkerAndShakes()
+    {
+        Game.Load(0);
+        Game.Run(5);
+        gameManager.instance.stillToTalk = false;
+        Transform cam = Level.camera.transform, shi = Level.player.transform;
+        Game.Run(60, KeyCode.D);
+        Engine.Step(100);
+        Assert.True(shi.position.z > 3f);
+        Assert.True((cam.position - shi.position - new Vector3(10, 1.4f, 0)).magnitude < 0.05f);
+
+        var follow = cam.GetComponent<camfollow>();
+        Level.lookAtTeng.SetActive(true);
+        Engine.Step(2);
+        Assert.True(follow.moving);
+        float z = shi.position.z;
+        Game.Run(20, KeyCode.D);
+        Assert.Equal(z, shi.position.z, 1);
+        for (int i = 0; i < 200 && follow.moving; i++) Engine.Step();
+        Assert.False(follow.moving);
+        Assert.Equal(Level.teng.transform.position.z, cam.position.z, 1);
+        var back = Level.lookAtTeng.GetComponent<setCam>();
+        back.destination = shi;
+        Level.lookAtTeng.SetActive(true);
+        for (int i = 0; i < 200 && (i < 2 || follow.moving); i++) Engine.Step();
+        Assert.Equal(shi.position.z, cam.position.z, 1);
+
+        // near the stopCam marker the camera holds once it would pass `allow` beyond where it saw it
+        shi.position = new Vector3(0, 0.6f, 36);
+        Engine.Step(60);
+        Game.Run(200, KeyCode.D);
+        Assert.True(shi.position.z > 45f);
+        Assert.Equal((int)camfollow.camm.stop, follow.mode);
+        Assert.True(cam.position.z < shi.position.z - 4f);
+
+        Quaternion still = cam.rotation;
+        ShakeCamera.instance.shake();
+        Engine.Step(3);
+        Assert.True(cam.rotation != still);
+        Engine.Step(60);
+        Assert.True(cam.rotation == still);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void TengFollowsRestsInTheDialogStopsOnHAndKeepsItsBox()
+    {
+        Game.Load(0);
+        Transform teng = Level.teng.transform, shi = Level.player.transform;
+        var f = teng.GetComponent<follower>();
+        float low = 9, high = -9;
+        for (int i = 0; i < 100; i++) { Engine.Step(); low = System.Math.Min(low, teng.position.y); high = System.Math.Max(high, teng.position.y); }
+        Assert.True(high - low > 0.1f && high < shi.position.y + 1f);
+
+        // the opening dialog: teng rests (action 2), then follows again (action 3)
+        bool rested = false;
+        for (int i = 0; i < 12 && eventsDialog.startFlag; i++)
+        {
+            Game.Run(1, KeyCode.Return);
+            Engine.Step(10);
+            rested |= f.mode == 1 && !f.ableToTurn;
+        }
+        Assert.True(rested);
+        Assert.Equal(0, f.mode);
+
+        gameManager.instance.stillToTalk = false;
+        Game.Run(80, KeyCode.D);
+        Engine.Step(150);
+        Assert.InRange(teng.position.z - shi.position.z, -1.7f, 1.7f);
+        Transform shiBox = GameObject.Find("shiBox").transform, tengBox = GameObject.Find("tengBox").transform;
+        Assert.Equal(shi.position.y + 1.5f, shiBox.position.y, 3);
+        Assert.InRange(Mathf.Abs(shiBox.position.z - shi.position.z), 0.7f, 1.3f);
+        Assert.InRange(Mathf.Abs(tengBox.position.z - teng.position.z), 0.7f, 1.3f);
+
+        Game.Run(1, KeyCode.H);
+        float z = teng.position.z;
+        Game.Run(80, KeyCode.D);
+        Assert.Equal(z, teng.position.z, 1);
+        Game.Run(1, KeyCode.H);
+        Engine.Step(100);
+        Assert.InRange(teng.position.z - shi.position.z, -1.7f, 1.7f);
+
+        // entering at pos1 puts teng beside the player at once
+        GlobalControl.instance.p_pos = 1;
+        UnityEngine.SceneManagement.SceneManager.LoadScene(0);
+        Engine.Step(2);
+        Assert.InRange(Level.teng.transform.position.z - 30f, -1.7f, 1.7f);
+        Assert.Empty(Engine.Exceptions);
+    }
 }

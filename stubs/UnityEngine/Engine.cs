@@ -134,7 +134,7 @@ namespace UnityEngine
         internal static void Send(GameObject g, string message, object arg)
         {
             foreach (MonoBehaviour mb in g.components.OfType<MonoBehaviour>().ToList())
-                if (Alive(mb) && mb.isActiveAndEnabled) Call(mb, message, arg);
+                if (Alive(mb) && mb.isActiveAndEnabled) Call(mb, message, arg == null ? new object[0] : new[] { arg });
         }
 
         static MethodInfo Find(Type type, string name, int args)

@@ -268,12 +268,6 @@ namespace UnityEngine
             }
             return default;
         }
-
-        internal override void Cloned(Dictionary<Object, Object> map)
-        {
-            children = children.Select(k => (Transform)map[k]).ToList();
-            if (parentValue != null) parentValue = map.TryGetValue(parentValue, out Object p) ? (Transform)p : null;
-        }
     }
 
     public class RectTransform : Transform { }

@@ -527,7 +527,7 @@ public static class Level
         Obj("lookAtEye", root, new Vector3(0, 0.3f, 0));
         Obj("stableEye", root, new Vector3(0, 0.3f, 0)).transform.localRotation = look;
         var ear = Obj("_ear_", root);
-        Box(ear, new Vector3(1, 2, 4), true).gameObject.layer = 2;
+        Box(ear, new Vector3(1, 2, 0.2f), true).gameObject.layer = 2;
         return root;
     }
 

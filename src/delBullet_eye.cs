@@ -110,10 +110,10 @@ public class delBullet_eye : MonoBehaviour
                     if (reflectFlag)
                     {
                         enemy_hurt str = other.gameObject.GetComponent<enemy_hurt>();
+                        str.hurt_enter(gameObject,1);
                         if (!str.close)
                         {
                             hited = true;
-                            str.hurt_enter(gameObject,1);
                             showDiePar();
                             str.hurt_exit(gameObject,1);
                             delflag = true;

@@ -29,7 +29,7 @@ public class EnemyTests
         var eye = enemy.transform.Find("eye");
         var model = enemy.transform.Find("model").GetComponent<Animator>();
         Game.Run(1);
-        Level.player.transform.position = new Vector3(0, 0.6f, 25.5f);
+        Level.player.transform.position = new Vector3(0, 0.6f, 23.5f);
         Level.player.transform.Find("noise").gameObject.SetActive(true);
         Game.Run(20);
         float z = enemy.transform.position.z;
@@ -59,6 +59,79 @@ public class EnemyTests
         Assert.InRange(enemy.transform.eulerAngles.y, 89f, 91f);
         Assert.InRange(enemy.transform.position.z, 22.5f, 23.1f);
         Assert.True(model.GetBool("blink"));
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void BulletsOnEyeAndBodyTakeLifeUntilTheEnemyDies()
+    {
+        Game.Load(0);
+        Game.Run(1);
+        var enemy = GameObject.Find("enemy_eye");
+        var life = enemy.GetComponentInChildren<enemy_hurt>();
+        Transform eye = life.transform, body = enemy.transform.Find("model/Bone001/ChamferCyl001");
+        Quaternion view = Level.camera.transform.rotation;
+
+        PlayerShot(eye.position - new Vector3(0, 0, 2), new Vector3(0, 0, 15));
+        Game.Run(10);
+        Assert.Equal(2f, life.life);
+        Assert.Equal(1, Plays("bodyHurtSE"));
+        Assert.NotEqual(view, Level.camera.transform.rotation);
+        PlayerShot(body.position - new Vector3(0, 0, 2), new Vector3(0, 0, 15));
+        Game.Run(30);
+        Assert.Equal(1.5f, life.life);
+        Assert.Equal(2, Plays("bodyHurtSE"));
+
+        GameObject reflected = EyeShot(eye.position - new Vector3(0, 0, 2), new Vector3(0, 0, 12));
+        reflected.GetComponent<delBullet_eye>().reflectFlag = true;
+        Game.Run(10);
+        Assert.Equal(0.5f, life.life);
+        PlayerShot(body.position - new Vector3(0, 0, 2), new Vector3(0, 0, 15));
+        Game.Run(10);
+        Assert.Equal(1, Plays("enermyDieSE"));
+        Assert.NotNull(GameObject.Find("爆破粒子enemyDie(Clone)"));
+        Assert.False(enemy);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void EnemyBulletsFadeHitWallsClashAndPassTheirOwnSide()
+    {
+        Game.Load(0);
+        Game.Run(1);
+        Vector3 eye = GameObject.Find("enemy_eye").GetComponentInChildren<enemy_hurt>().transform.position;
+        GameObject bullet = EyeShot(eye - new Vector3(0, 0, 1), new Vector3(0, 0, -6));
+        Game.Run(20);
+        Assert.InRange(bullet.transform.position.z, eye.z - 4f, eye.z - 3f);
+        Game.Run(135);
+        Assert.True(bullet.GetComponent<delBullet_eye>().delflag);
+        Game.Run(50);
+        Assert.False(bullet.activeSelf);
+        Assert.Same(bullet, EyeShot(eye + new Vector3(0, 0, 1), new Vector3(0, 0, -12)));
+        Game.Run(15);
+        Assert.False(bullet.GetComponent<delBullet_eye>().delflag);
+        Assert.True(bullet.transform.position.z < eye.z - 1);
+
+        GameObject walled = EyeShot(new Vector3(0, 3, -11), new Vector3(0, 0, -12));
+        Game.Run(40);
+        Assert.InRange(walled.transform.position.z, -13.8f, -13f);
+        Assert.False(walled.activeSelf);
+
+        GameObject soft = EyeShot(new Vector3(0, 3, 5), new Vector3(0, 0, -1));
+        GameObject shot = PlayerShot(new Vector3(0, 3, 4), new Vector3(0, 0, 15));
+        Game.Run(10);
+        Assert.False(soft.activeSelf);
+        Assert.NotNull(GameObject.Find("爆破粒子bulletDesRed(Clone)"));
+        Assert.False(shot.activeSelf);
+
+        Game.Load(1);
+        Game.Run(1);
+        GameObject hard = Fire("bullet_Follower", Level.boss.GetComponentInChildren<enemy_FollowerShoot>().bullet, new Vector3(0, 3, 5), new Vector3(0, 0, -1));
+        shot = PlayerShot(new Vector3(0, 3, 4), new Vector3(0, 0, 15));
+        Game.Run(10);
+        Assert.True(hard.activeSelf && !hard.GetComponent<delBullet_eye>().delflag);
+        Assert.NotNull(GameObject.Find("爆破粒子bulletDes(Clone)"));
+        Assert.False(shot.activeSelf);
         Assert.Empty(Engine.Exceptions);
     }
 }

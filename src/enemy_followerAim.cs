@@ -28,6 +28,8 @@ public class enemy_followerAim : MonoBehaviour {
 	}
     public void moveAim()
     {
+        // Runs by InvokeRepeating even while the marker is hidden, so it shows it again.
+        if (mode.aim > 0.01f) gameObject.SetActive(true);
         if (!mode._gun.fireFlag)
         {
             targetPos = Camera.main.WorldToScreenPoint(gameManager.instance.player.transform.position);
@@ -44,8 +46,8 @@ public class enemy_followerAim : MonoBehaviour {
 	
 	
 	void FixedUpdate () {
-        // Hidden while aim is close to zero; it must be shown again for FixedUpdate to keep
-        // running.
+        // Hidden while aim is close to zero; moveAim shows it again once aim has risen, since a
+        // hidden marker gets no FixedUpdate.
         if (mode.aim <= 0.01f) 
         {
             gameObject.SetActive(false);

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class EnemyTests
@@ -132,6 +133,44 @@ public class EnemyTests
         Assert.True(hard.activeSelf && !hard.GetComponent<delBullet_eye>().delflag);
         Assert.NotNull(GameObject.Find("爆破粒子bulletDes(Clone)"));
         Assert.False(shot.activeSelf);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void FollowerBossAimsFiresHomingVolleysAndIsHurtOnItsBackAndEye()
+    {
+        Game.Load(1);
+        Game.Run(1);
+        var gun = Level.boss.GetComponentInChildren<enemy_FollowerShoot>();
+        var life = Level.boss.GetComponentInChildren<enemy_FollowerHurt>();
+        Transform aim = GameObject.Find("enemyCanvas").transform.Find("aim");
+        GameObject hp = GameObject.Find("_UI_/_ui").transform.Find("_BossHp").gameObject;
+        Assert.False(hp.activeSelf);
+        Game.Run(50, KeyCode.D);
+        Assert.InRange(Level.boss.GetComponent<enemy_FollowerMode>().aim, 3f, 9f);
+        Assert.True(aim.gameObject.activeSelf);
+        Game.Run(60, KeyCode.D);
+        Assert.True(hp.activeSelf);
+        Assert.True(gun.fireFlag);
+        Game.Run(20);
+        Assert.True(gun.bullets[0].position.y > 2.6f);
+        Game.Run(180);
+        Assert.Equal(4, gun.bullets.Count);
+        Assert.True(gun.followFlag && gun.bullets[3].GetComponent<followBullet>().followFlag);
+        Transform weakness = Level.boss.transform.Find("weakness");
+        Assert.True(weakness.gameObject.activeSelf);
+        PlayerShot(weakness.position + new Vector3(0, 2, -0.5f), new Vector3(0, -15, 0));
+        Game.Run(10);
+        Assert.Equal(13f, life.life);
+        Assert.False(gun.followFlag || gun.fireFlag || weakness.gameObject.activeSelf);
+
+        for (int i = 0; i < 300 && !gun.fireFlag; i++) Game.Run(1);
+        PlayerShot(life.transform.position - new Vector3(0, 0, 2), new Vector3(0, 0, 15));
+        Game.Run(10);
+        Assert.Equal(9f, life.life);
+        Assert.False(gun.fireFlag);
+        Game.Run(50);
+        Assert.Equal(0.45f, hp.GetComponentInChildren<Image>().fillAmount, 2);
         Assert.Empty(Engine.Exceptions);
     }
 }

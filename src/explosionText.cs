@@ -27,9 +27,7 @@ public class explosionText : MonoBehaviour
                 {
                     if (c != null && c.attachedRigidbody != null)
                     {
-                        // Each body is pushed from its own position, so direction comes only from
-                        // the upward modifier ups.
-                        c.attachedRigidbody.AddExplosionForce(force, c.attachedRigidbody.position, r, ups);
+                        c.attachedRigidbody.AddExplosionForce(force, Hit.point, r, ups);
                     }
                 }
             }

@@ -621,10 +621,10 @@ public static class Level
         cut.destroy = true;
         cut.judgeP = 1;
 
+        // the story resumes after the last event that happened
         var resume = Obj("resume").AddComponent<setoutEvent>();
         resume.mode = setoutEvent.m.special;
         resume.min = 1; resume.max = 5;
-        resume.gameObject.SetActive(false);
     }
 
     // ---- scene 2: the workshop (prototype controller, endless ground, bloom demo) ----

@@ -101,7 +101,7 @@ public class Cubemove2 : MonoBehaviour
             }
         }
       
-        if(!gameManager.instance)
+        if(gameManager.instance)
             gameManager.instance.camera.GetComponent<camfollow>().magnifier();
       
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class PlayerTests
@@ -85,6 +84,7 @@ public class PlayerTests
         Begin();
         var g = Level.player.GetComponentInChildren<gun>();
         var hand = Level.player.GetComponentInChildren<magic>();
+        // from z 2 facing -z the shot slows down before it reaches the exit trigger
         Game.Run(40, KeyCode.D);
         Game.Run(40);
         Game.Run(2, KeyCode.A);
@@ -138,6 +138,7 @@ public class PlayerTests
         Assert.True(hud.alpha > 0.95f);
         Game.Run(100);
         Assert.True(hud.alpha < 0.6f);
+        // putting out the cloth keeps the tool busy: the new tool waits
         Input.Hold(KeyCode.L);
         Game.Run(5);
         Game.Run(2, KeyCode.E);
@@ -161,6 +162,7 @@ public class PlayerTests
 
         var ear = GameObject.Find("enemy_eye/_ear_").GetComponent<_EnemyHearing>();
         Assert.False(ear.heared);
+        // a drop near the eye enemy lands hard
         Level.player.transform.position = new Vector3(0, 6, 16);
         Game.Run(60);
         Assert.True(noise.activeSelf);

@@ -64,11 +64,7 @@ public static class Level
         return r;
     }
 
-    static Text Label(string name, GameObject parent)
-    {
-        var t = Ui(name, parent).AddComponent<Text>();
-        return t;
-    }
+    static Text Label(string name, GameObject parent) => Ui(name, parent).AddComponent<Text>();
 
     static AudioSource Sound(string name) => Obj(name).AddComponent<AudioSource>();
 

@@ -4,20 +4,11 @@ using Xunit;
 
 public class EnemyTests
 {
-    static GameObject Fire(string key, GameObject prefab, Vector3 at, Vector3 velocity)
-    {
-        GameObject b = objectPools.instance.create(key, prefab, at, Quaternion.LookRotation(velocity));
-        b.GetComponent<delbullet>()?.Reset();
-        b.GetComponent<delBullet_eye>()?.Reset();
-        b.GetComponent<Rigidbody>().velocity = velocity;
-        return b;
-    }
-
     static GameObject PlayerShot(Vector3 at, Vector3 velocity) =>
-        Fire("bullet_player", Level.player.GetComponentInChildren<gun>().bullet, at, velocity);
+        Game.Shoot("bullet_player", Level.player.GetComponentInChildren<gun>().bullet, at, velocity);
 
     static GameObject EyeShot(Vector3 at, Vector3 velocity) =>
-        Fire("bullet_eye", GameObject.Find("enemy_eye").GetComponentInChildren<enemy_EyeShoot>().bullet, at, velocity);
+        Game.Shoot("bullet_eye", GameObject.Find("enemy_eye").GetComponentInChildren<enemy_EyeShoot>().bullet, at, velocity);
 
     static int Plays(string name) => GameObject.Find(name).GetComponent<AudioSource>().plays;
 
@@ -127,7 +118,7 @@ public class EnemyTests
 
         Game.Load(1);
         Game.Run(1);
-        GameObject hard = Fire("bullet_Follower", Level.boss.GetComponentInChildren<enemy_FollowerShoot>().bullet, new Vector3(0, 3, 5), new Vector3(0, 0, -1));
+        GameObject hard = Game.Shoot("bullet_Follower", Level.boss.GetComponentInChildren<enemy_FollowerShoot>().bullet, new Vector3(0, 3, 5), new Vector3(0, 0, -1));
         shot = PlayerShot(new Vector3(0, 3, 4), new Vector3(0, 0, 15));
         Game.Run(10);
         Assert.True(hard.activeSelf && !hard.GetComponent<delBullet_eye>().delflag);

@@ -25,5 +25,21 @@ public static class Game
         foreach (KeyCode k in keys) Input.Release(k);
     }
 
+    /// <summary>Reads the playing dialog through with Enter.</summary>
+    public static void EndDialog()
+    {
+        for (int i = 0; i < 20 && eventsDialog.startFlag; i++) { Run(1, KeyCode.Return); Run(2); }
+    }
+
+    /// <summary>Takes a bullet from its pool as the guns do, reset and flying at velocity.</summary>
+    public static GameObject Shoot(string key, GameObject prefab, Vector3 at, Vector3 velocity)
+    {
+        GameObject b = objectPools.instance.create(key, prefab, at, Quaternion.LookRotation(velocity));
+        b.GetComponent<delbullet>()?.Reset();
+        b.GetComponent<delBullet_eye>()?.Reset();
+        b.GetComponent<Rigidbody>().velocity = velocity;
+        return b;
+    }
+
     public static T Find<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
 }

@@ -11,7 +11,7 @@ public class PlayerTests
     {
         Game.Load(0);
         Game.Run(30);
-        for (int i = 0; i < 6; i++) { Game.Run(1, KeyCode.Return); Game.Run(2); }
+        Game.EndDialog();
         Assert.False(eventsDialog.startFlag);
         body = Level.player.GetComponent<Rigidbody>();
         anim = Level.player.GetComponentInChildren<Animator>();

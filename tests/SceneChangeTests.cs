@@ -8,7 +8,7 @@ public class SceneChangeTests
     {
         Game.Load(0);
         Game.Run(30);
-        for (int i = 0; i < 12 && eventsDialog.startFlag; i++) { Game.Run(1, KeyCode.Return); Game.Run(5); }
+        Game.EndDialog();
         gameManager.instance.p_runFlag = false;
 
         for (int i = 0; i < 400 && Level.scene == 0; i++) Game.Run(1, KeyCode.A);

@@ -9,10 +9,7 @@ public class ShieldCameraTests
     {
         GameObject prefab = Game.Find<enemy_EyeShoot>("enemy_eye/eye").bullet;
         Vector3 p = Level.player.transform.position;
-        GameObject b = objectPools.instance.create("bullet_eye", prefab, p + new Vector3(dx, 0.1f + dy, dz), Quaternion.Euler(0, 180, 0));
-        b.GetComponent<delBullet_eye>().Reset();
-        b.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, -8);
-        return b.GetComponent<delBullet_eye>();
+        return Game.Shoot("bullet_eye", prefab, p + new Vector3(dx, 0.1f + dy, dz), new Vector3(0, 0, -8)).GetComponent<delBullet_eye>();
     }
 
     [Fact]

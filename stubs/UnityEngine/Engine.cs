@@ -47,7 +47,6 @@ namespace UnityEngine
         internal static readonly List<Invocation> invokes = new List<Invocation>();
         internal static readonly List<Routine> routines = new List<Routine>();
         static readonly List<(Object obj, double at)> destroys = new List<(Object, double)>();
-        static readonly List<GameObject> loaded = new List<GameObject>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         internal static bool loading;
         internal static double now;
@@ -169,7 +168,7 @@ namespace UnityEngine
                 c.awoken = true;
                 Call(c, "Awake");
             }
-            if (c && !c.enabledSent && (!(c is Behaviour b) || b.enabled) && c.gameObject.activeInHierarchy)
+            if (c && !c.enabledSent && c.gameObject.activeInHierarchy)
             {
                 c.enabledSent = true;
                 c.EngineEnable();
@@ -183,11 +182,6 @@ namespace UnityEngine
             c.enabledSent = false;
             routines.RemoveAll(r => r.owner == (object)c);
             Call(c, "OnDisable");
-        }
-
-        internal static void EnabledChanged(Behaviour b, bool on)
-        {
-            if (on) Wake(b); else Sleep(b);
         }
 
         /// <summary>Sends Awake/OnEnable or OnDisable through the part of the tree whose state changed.</summary>
@@ -358,7 +352,7 @@ namespace UnityEngine
             root.transform.parentValue = null;
             root.transform.position = position;
             root.transform.rotation = rotation;
-            if (!loading) WakeTree(root); else loaded.Add(root);
+            if (!loading) WakeTree(root);
             return root;
         }
 
@@ -396,8 +390,7 @@ namespace UnityEngine
             {
                 loading = false;
             }
-            var woken = objects.Where(g => g.order > first && g.inScene).Concat(loaded).Distinct().OrderBy(g => g.order).ToList();
-            loaded.Clear();
+            var woken = objects.Where(g => g.order > first && g.inScene).ToList();
             foreach (GameObject g in woken)
                 foreach (Component c in g.components.ToList())
                     if (g.activeInHierarchy && c) Wake(c);
@@ -414,7 +407,7 @@ namespace UnityEngine
     public enum KeyCode
     {
         None, Return, Space, LeftShift, Alpha1, Alpha2, Alpha3,
-        A, C, D, E, F, H, J, K, L, O, U, W, S, Escape
+        A, C, D, E, F, H, J, K, L, O, U
     }
 
     public static class Input

@@ -34,14 +34,8 @@ namespace UnityEngine
             if (go) go.transform.root.gameObject.keepOnLoad = true;
         }
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            GameObject source = original as GameObject ?? (original as Component).gameObject;
-            GameObject copy = Engine.Clone(source, position, rotation);
-            if (original is GameObject) return copy as T;
-            int index = source.components.IndexOf(original as Component);
-            return copy.components[index] as T;
-        }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
+            Engine.Clone(original as GameObject, position, rotation) as T;
 
         internal Object ShallowCopy() => (Object)MemberwiseClone();
     }
@@ -58,7 +52,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -95,7 +88,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => (T)(object)components.FirstOrDefault(c => c is T && c);
-        public Component GetComponent(Type t) => components.FirstOrDefault(c => t.IsInstanceOfType(c) && c);
         public T GetComponentInChildren<T>() => transform.GetComponentInChildren<T>();
         public T GetComponentInChildren<T>(bool includeInactive) => transform.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>() => transform.GetComponentsInChildren<T>();
@@ -148,7 +140,6 @@ namespace UnityEngine
         internal virtual void EngineEnable() { }
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type t) => gameObject.GetComponent(t);
         public T GetComponentInChildren<T>() => transform.GetComponentInChildren<T>();
         public T GetComponentInChildren<T>(bool includeInactive) => transform.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>() => transform.GetComponentsInChildren<T>();
@@ -157,18 +148,7 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        bool enabledValue = true;
-        public bool enabled
-        {
-            get => enabledValue;
-            set
-            {
-                if (enabledValue == value) return;
-                enabledValue = value;
-                if (gameObject.inScene && gameObject.activeInHierarchy) Engine.EnabledChanged(this, value);
-            }
-        }
-        public bool isActiveAndEnabled => enabledValue && gameObject.activeInHierarchy;
+        public bool isActiveAndEnabled => gameObject.activeInHierarchy;
     }
 
     public class Transform : Component, IEnumerable
@@ -185,8 +165,6 @@ namespace UnityEngine
             set => SetParent(value);
         }
         public Transform root => parentValue == null ? this : parentValue.root;
-        public int childCount => children.Count;
-        public Transform GetChild(int i) => children[i];
 
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)

@@ -11,8 +11,7 @@ namespace UnityEngine
     public enum RigidbodyConstraints
     {
         None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
-        FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
-        FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+        FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64
     }
 
     public struct Bounds
@@ -38,11 +37,10 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool isTrigger;
-        public bool enabled = true;
         public PhysicMaterial material = new PhysicMaterial();
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
         public Rigidbody attachedRigidbody => GetComponentInParentAny<Rigidbody>();
-        internal bool live => this && enabled && gameObject.inScene && gameObject.activeInHierarchy;
+        internal bool live => this && gameObject.inScene && gameObject.activeInHierarchy;
 
         T GetComponentInParentAny<T>() where T : Component
         {
@@ -129,8 +127,6 @@ namespace UnityEngine
         public Collider collider;
         public ContactPoint[] contacts;
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
-        public Rigidbody rigidbody => collider.attachedRigidbody;
     }
 
     public struct Ray
@@ -143,10 +139,7 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public Vector3 point { get; internal set; }
-        public Vector3 normal { get; internal set; }
         public float distance { get; internal set; }
-        public Transform transform => collider.transform;
-        public Rigidbody rigidbody => collider.attachedRigidbody;
     }
 
     public static class Physics
@@ -256,7 +249,6 @@ namespace UnityEngine
             Bounds b = c.bounds;
             if (b.Contains(ray.origin)) return false;
             float tmin = 0, tmax = maxDistance;
-            var normal = Vector3.zero;
             for (int i = 0; i < 3; i++)
             {
                 float o = ray.origin[i], d = ray.direction[i];
@@ -267,16 +259,11 @@ namespace UnityEngine
                 }
                 float t1 = (b.min[i] - o) / d, t2 = (b.max[i] - o) / d;
                 float near = Math.Min(t1, t2), far = Math.Max(t1, t2);
-                if (near > tmin)
-                {
-                    tmin = near;
-                    normal = Vector3.zero;
-                    normal[i] = d > 0 ? -1 : 1;
-                }
+                tmin = Math.Max(tmin, near);
                 tmax = Math.Min(tmax, far);
                 if (tmin > tmax) return false;
             }
-            hit = new RaycastHit { collider = c, distance = tmin, point = ray.origin + ray.direction * tmin, normal = normal };
+            hit = new RaycastHit { collider = c, distance = tmin, point = ray.origin + ray.direction * tmin };
             return true;
         }
 

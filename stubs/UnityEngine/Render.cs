@@ -25,7 +25,6 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         public Material[] materials = { new Material() };
         public Material material { get => materials[0]; set => materials[0] = value; }
         internal bool visible;
@@ -42,7 +41,7 @@ namespace UnityEngine
             Camera cam = Camera.main;
             foreach (Renderer r in Engine.components.OfType<Renderer>().Where(r => r && r.gameObject.inScene).ToList())
             {
-                bool now = cam != null && r.enabled && r.gameObject.activeInHierarchy && cam.OnScreen(r.transform.position);
+                bool now = cam != null && r.gameObject.activeInHierarchy && cam.OnScreen(r.transform.position);
                 if (now == r.visible) continue;
                 r.visible = now;
                 Engine.Send(r.gameObject, now ? "OnBecameVisible" : "OnBecameInvisible", null);
@@ -122,8 +121,6 @@ namespace UnityEngine
         Dictionary<string, object> parameters = new Dictionary<string, object>();
         Dictionary<int, float> weights = new Dictionary<int, float>();
 
-        public void Play(string stateName) => Play(stateName, -1, 0f);
-        public void Play(string stateName, int layer) => Play(stateName, layer, 0f);
         public void Play(string stateName, int layer, float normalizedTime)
         {
             if (layer < 0) layer = 0;
@@ -159,7 +156,6 @@ namespace UnityEngine
         public void SetFloat(string name, float value) => parameters[name] = value;
         public float GetFloat(string name) => Get<float>(name);
         public void SetInteger(string name, int value) => parameters[name] = value;
-        public int GetInteger(string name) => Get<int>(name);
         public void SetLayerWeight(int layerIndex, float weight) => weights[layerIndex] = weight;
         public float GetLayerWeight(int layerIndex) => weights.TryGetValue(layerIndex, out float w) ? w : 0f;
     }
@@ -184,17 +180,12 @@ namespace UnityEngine
 
 namespace UnityEngine.UI
 {
-    public class Graphic : Behaviour
-    {
-        public Color color = Color.white;
-    }
-
-    public class Text : Graphic
+    public class Text : Behaviour
     {
         public string text;
     }
 
-    public class Image : Graphic
+    public class Image : Behaviour
     {
         public float fillAmount = 1f;
     }

@@ -102,7 +102,7 @@ public static class Level
         managers.AddComponent<UImove>();
         managers.AddComponent<timeText>();
         var explosion = managers.AddComponent<explosionText>();
-        explosion.r = 3; explosion.force = 300; explosion.ups = 1;
+        explosion.r = 3; explosion.force = 120000; explosion.ups = 1;
         var cut = Obj("sceneCut").AddComponent<sceneCut>();
         cut.printTime = 0.1f;
         cut.canSeeAtFirst = false;
@@ -180,7 +180,7 @@ public static class Level
     {
         var p = Obj("shi", sandT, Vector3.zero, "Player");
         Box(p, new Vector3(0.6f, 1.2f, 0.6f));
-        Body(p, drag: 2f);
+        Body(p, drag: 2f).mass = 60;
         p.AddComponent<turn2>();
         var controler = p.AddComponent<playerControler>();
         controler.walkSpeed = 6; controler.runSpeed = 14;
@@ -432,7 +432,7 @@ public static class Level
     {
         var cube = Obj("powerCube", null, pos, "cube");
         Box(cube, new Vector3(1, 1, 1));
-        Body(cube, drag: 1f);
+        Body(cube, drag: 1f).mass = 400; // one lift of 40000 to 120000 raises it two to six metres
         Rend<MeshRenderer>(cube);
         cube.AddComponent<AudioSource>();
         var up = cube.AddComponent<goUp>();

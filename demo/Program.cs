@@ -1,5 +1,5 @@
-// The start: loads the level, then reads `N KEY...` lines (hold those keys for N frames, release the
-// others), runs the frames and prints one status line after each.
+// The start: loads the level, then reads `N KEY... [@X,Y]` lines (hold those keys for N frames, release
+// the others, with the mouse at screen pixel X,Y), runs the frames and prints one status line after each.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -18,7 +18,9 @@ public static class Program
         {
             string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0 || !int.TryParse(words[0], out int frames)) continue;
-            var keys = words.Skip(1).Select(k => Enum.Parse<KeyCode>(k, true)).ToList();
+            foreach (string[] xy in words.Where(w => w.StartsWith("@")).Select(w => w.Substring(1).Split(',')))
+                Input.mousePosition = new Vector3(float.Parse(xy[0]), float.Parse(xy[1]), 0);
+            var keys = words.Skip(1).Where(w => !w.StartsWith("@")).Select(k => Enum.Parse<KeyCode>(k, true)).ToList();
             foreach (KeyCode k in Enum.GetValues<KeyCode>()) if (!keys.Contains(k)) Input.Release(k);
             keys.ForEach(Input.Hold);
             Engine.Step(frames);
@@ -44,6 +46,8 @@ public static class Program
         }
         s += $" | teng '{Text("tengText")}' shi '{Text("shiText")}' system '{Text("systemText")}'";
         s += $" | choices '{Text("chooseD1")}' '{Text("chooseD2")}' '{Text("chooseD3")}' | tips '{Text("tipsText")}' '{Text("talkTip")}'";
+        foreach (GameObject c in GameObject.FindGameObjectsWithTag("cube"))
+            s += $" | cube {c.transform.position} mass {c.GetComponent<enermy>().mass} lift {c.GetComponent<goUp>().upPower}";
         foreach (GameObject e in GameObject.FindGameObjectsWithTag("enemy").Where(e => e.GetComponent<_EnemyMode>()))
             s += $" | {e.name} mode {e.GetComponent<_EnemyMode>().mode} life {e.GetComponentInChildren<enemy_hurt>()?.life}"
                 + (e.GetComponent<enemy_FollowerMode>() is enemy_FollowerMode f && f ? $" aim {f.aim:F2}" : "");

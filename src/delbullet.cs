@@ -76,6 +76,7 @@ public class delbullet : MonoBehaviour
             case "player_bullet": //子弹触碰到自己的子弹，无视
                 return;
             case "cube": //击中加力魔方
+                other.GetComponent<enermy>().hurt();
                 break;
             case "enemy":
                 // The eye only counts as hit when it is open (close is false); against a closed

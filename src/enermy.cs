@@ -117,5 +117,6 @@ public class enermy : MonoBehaviour
     public void hurt()
     {
         mass--;
+        goUp();
     }
 }

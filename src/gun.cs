@@ -49,7 +49,7 @@ public class gun : MonoBehaviour
     /// <summary>
     /// Refills ammo and puts every cube back to its starting mass with lift turned off.
     /// </summary>
-    void press()
+    public void press()
     {
         numBullet = oNumBullet;
         foreach (GameObject g in cubeList)

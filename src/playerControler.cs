@@ -103,6 +103,11 @@ public class playerControler : MonoBehaviour {  // controller部分有相應到a
 						UI_tool.instance.change ();
 					}
 
+					// 召回魔方，補滿子彈
+					if (Input.GetKeyDown (callBack)) {
+						GetComponentInChildren<gun> ().press ();
+					}
+
 				}
 			}
 		}

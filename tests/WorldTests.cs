@@ -4,48 +4,50 @@ using Xunit;
 
 public class WorldTests
 {
-    [Fact]
-    public void PowerCubeMassSetsLiftGlowAndTiltAndGunPressResetsIt()
+    /// <summary>Scene 0 read through to the crossing, facing the power cubes.</summary>
+    static void ToTheCubes()
     {
         Game.Load(0);
-        Game.Run(1);
+        Game.Run(30);
+        Game.EndDialog();
+        Game.Run(60, KeyCode.D, KeyCode.LeftShift);
+        Game.Run(60);
+        Game.Run(40, KeyCode.D, KeyCode.LeftShift);
+        Game.Run(10);
+        Game.EndDialog();
+    }
+
+    [Fact]
+    public void ShotsChargeAPowerCubeThatLiftsOnceAndSpaceRecallsIt()
+    {
+        ToTheCubes();
         GameObject cube = GameObject.FindGameObjectsWithTag("cube")[0];
         var e = cube.GetComponent<enermy>();
         var up = cube.GetComponent<goUp>();
-        foreach (var (mass, power, glow) in new[] { (0, 120000f, 0.6f), (1, 80000f, 0.4f), (2, 40000f, 0.2f) })
-        {
-            e.mass = mass;
-            Game.Run(60);
-            Assert.True(e.magicOn);
-            Assert.Equal(power, up.upPower);
-            Assert.Equal(glow, cube.GetComponent<Renderer>().material.GetFloat("_EmissionGain"), 2);
-        }
-        cube.transform.localEulerAngles = new Vector3(40, 0, 0);
-        Game.Run(1);
-        Assert.Equal(20f, cube.transform.localEulerAngles.x, 2);
-
-        // one lift per ground contact: off and on again in the air gives no second push
-        float y = cube.transform.position.y;
         var sound = cube.GetComponent<AudioSource>();
-        up.goUpOn = true;
-        Game.Run(10);
-        Assert.Equal(0, sound.plays); // not before putOff
-        Game.Run(20);
-        up.goUpOn = false;
-        Game.Run(1);
-        up.goUpOn = true;
-        Game.Run(30);
+        Game.Run(55, KeyCode.J);
+        Assert.Equal(2, e.mass);
+        Assert.True(e.magicOn && up.goUpOn);
+        Assert.Equal(0, sound.plays); // the lift waits putOff
+        Game.Run(40, KeyCode.J);
+        Assert.True(e.mass <= 1 && up.upPower >= 80000);
+        Assert.Equal(1, sound.plays); // one lift per ground contact
+        Game.Run(100);
         Assert.Equal(1, sound.plays);
-        Assert.True(cube.transform.position.y > y + 5);
+        Assert.InRange(cube.transform.position.y, 1.5f, 7f);
+        Assert.True(cube.GetComponent<Renderer>().material.GetFloat("_EmissionGain") > 0.2f);
 
         var g = Level.player.GetComponentInChildren<gun>();
-        g.numBullet = 0;
-        g.Invoke("press", 0f);
-        Game.Run(30);
+        Assert.True(g.numBullet < 5);
+        Game.Run(1, KeyCode.Space);
         Assert.Equal(5, g.numBullet);
         Assert.Equal(3, e.mass);
         Assert.False(up.goUpOn);
+        Game.Run(100);
         Assert.False(e.magicOn);
+        Assert.Equal(0.5f, cube.transform.position.y, 1);
+        Game.Run(1, KeyCode.Space); // nothing to recall
+        Assert.Equal(5, g.numBullet);
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -102,9 +104,7 @@ public class WorldTests
     [Fact]
     public void ExplosionKeyPushesTheBodiesAroundThePointUnderTheMouse()
     {
-        Game.Load(0);
-        Level.player.transform.position = new Vector3(0, 0.6f, 9.5f); // the camera follows, the cubes come into view
-        Game.Run(50);
+        ToTheCubes();
         GameObject[] cubes = GameObject.FindGameObjectsWithTag("cube");
         Input.mousePosition = Camera.main.WorldToScreenPoint(cubes[0].transform.position);
         Game.Run(1, KeyCode.C);

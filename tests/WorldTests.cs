@@ -53,17 +53,27 @@ public class WorldTests
     public void PlatformTiltsWithinTurnRangeUnderThePlayerAndSpringsBack()
     {
         Game.Load(0);
-        Game.Run(1);
+        Game.Run(30);
+        Game.EndDialog();
+        Game.Run(90, KeyCode.D, KeyCode.LeftShift);
+        Game.EndDialog();
+        Game.Run(25, KeyCode.D, KeyCode.LeftShift);
+        Game.EndDialog();
+        // onto the first power cube, over the second and the eye, then up onto the platform's near end
+        foreach (int n in new[] { 20, 6, 20, 2, 20, 60, 20, 2, 20 })
+            Game.Run(n, n == 20 ? new[] { KeyCode.D, KeyCode.LeftShift, KeyCode.K } : new[] { KeyCode.D, KeyCode.LeftShift });
         var platform = GameObject.Find("airGround");
         var a = platform.GetComponent<airGround>();
-        Level.player.transform.position = new Vector3(0, 2.2f, 30);
-        Game.Run(10);
+        Game.Run(8, KeyCode.D);
+        Game.Run(20);
         Assert.False(a.backFlag);
-        platform.transform.rotation = Quaternion.Euler(15, 0, 0);
-        Game.Run(1);
-        Assert.Equal(5f, platform.transform.localEulerAngles.x, 2);
+        Assert.Equal(355f, platform.transform.localEulerAngles.x, 0.5f);
 
-        Level.player.transform.position = new Vector3(0, 0.6f, 0);
+        Game.Run(80); // shi slides to the far end and stops there
+        Assert.Equal(5f, platform.transform.localEulerAngles.x, 0.5f);
+        Assert.InRange(Level.player.transform.position.z, 31f, 31.5f);
+
+        Game.Run(30, KeyCode.D);
         Game.Run(60);
         Assert.True(a.backFlag);
         Assert.True(platform.transform.localEulerAngles.x < 1f);

@@ -215,6 +215,7 @@ namespace UnityEngine
             float share = movesA && movesC ? 0.5f : 1f;
             if (movesA) Separate(ra, normal * overlap[axis] * share);
             if (movesC) Separate(rc, -normal * overlap[axis] * share);
+            if (axis == 1) Tilt(sign > 0 ? rc : ra, sign * (ba.center.z - bc.center.z));
             Vector3 point = (Vector3.Max(ba.min, bc.min) + Vector3.Min(ba.max, bc.max)) * 0.5f;
             return new ContactPoint { point = point, normal = normal };
         }
@@ -226,6 +227,13 @@ namespace UnityEngine
             Vector3 n = push.normalized;
             float into = Vector3.Dot(body.velocity, n);
             if (into < 0) body.velocity -= n * into;
+        }
+
+        /// <summary>A free body that another rests on turns about its x axis, 10 degrees a second per unit the other sits off its centre in z.</summary>
+        static void Tilt(Rigidbody lower, float offsetZ)
+        {
+            if (lower == null || lower.isKinematic || (lower.constraints & RigidbodyConstraints.FreezeRotationX) != 0) return;
+            lower.transform.rotation *= Quaternion.Euler(10f * offsetZ * Time.deltaTime, 0, 0);
         }
 
         /// <summary>Sends the message to both objects, and to a body's object when the collider sits on a child.</summary>

@@ -195,6 +195,15 @@ public static class Level
         anim.playrigid = p.GetComponent<Rigidbody>();
         var animator = Obj("model", p).AddComponent<Animator>();
         animator.Play("idle", 0, 0f);
+        // the controller's cloth layer: put out to the side shi faces, hold while "putOut" stays, put back
+        foreach (var (side, n) in new[] { ("right", 0), ("left", 1) })
+        {
+            animator.AddTransition(3, null, $"putOut({side})", a => a.GetBool("putOut") && a.GetInteger("putWhichSide") == n);
+            animator.AddTransition(3, $"putOut({side})", $"holdCloth({side})", a => a.GetBool("putOut"), true);
+            animator.AddTransition(3, $"putOut({side})", $"replace({side})", a => !a.GetBool("putOut"));
+            animator.AddTransition(3, $"holdCloth({side})", $"replace({side})", a => !a.GetBool("putOut"));
+            animator.AddTransition(3, $"replace({side})", null, a => true, true);
+        }
 
         // double-jump platform, summoned from the feet
         var stand = Obj("stand", p, new Vector3(0, -0.7f, 0));

@@ -140,12 +140,19 @@ public class PlayerTests
         Assert.True(hud.alpha < 0.6f);
         // putting out the cloth keeps the tool busy: the new tool waits
         Input.Hold(KeyCode.L);
-        Game.Run(5);
+        Game.Run(30);
+        Assert.True(player_amazingCloth.instance.puttingFlag);
         Game.Run(2, KeyCode.E);
         Input.Release(KeyCode.L);
         Assert.Equal(1, UI_tool.instance.toolID);
         Assert.NotNull(GameObject.Find("Image_shield"));
         Assert.Equal(2, useTool.instance.ToolID);
+        // once the cloth is put back and its layer is down, the shield is the tool and L raises it
+        Game.Run(80);
+        Assert.Equal(1, useTool.instance.ToolID);
+        Game.Run(3, KeyCode.L);
+        Assert.True(Level.player.GetComponentInChildren<player_shield>().shine.activeSelf);
+        Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]

@@ -52,26 +52,38 @@ public class ShieldCameraTests
     public void ClothFadesInFromHalfThePutOutClipAndHidesThePlayer()
     {
         Game.Load(0);
-        Game.Run(5);
+        Game.Run(30);
+        Game.EndDialog();
         Game.Run(2, KeyCode.E);
-        Assert.Equal(2, useTool.instance.ToolID);
-        Animator animator = animations2.instance.movement;
         var cloth = player_amazingCloth.instance;
-        Input.Hold(KeyCode.L);
-        animator.Play("putOut(right)", 3, 0f);
-        Engine.Step(10);
-        Assert.False(cloth.gameObject.activeSelf);
-        Engine.Step(20);
-        Assert.True(cloth.gameObject.activeSelf && cloth.hideArea.activeSelf && cloth.puttingFlag);
-        animator.Play("holdCloth(right)", 3, 0f);
-        Engine.Step(30);
-        Assert.Equal(1f, cloth.GetComponent<SkinnedMeshRenderer>().material.color.a);
-        Assert.True(cloth.clothFlag);
-        Assert.False(useTool.instance.beSeen());
-        Input.Release(KeyCode.L);
-        animator.Play("replace(right)", 3, 0f);
-        Engine.Step(80);
-        Assert.False(cloth.gameObject.activeSelf || cloth.puttingFlag || cloth.hideArea.activeSelf);
+        Animator animator = animations2.instance.movement;
+        foreach (var (face, side) in new[] { (KeyCode.D, "right"), (KeyCode.A, "left") })
+        {
+            Game.Run(10, face);
+            Game.Run(20);
+            Input.Hold(KeyCode.L);
+            Engine.Step(20);
+            Assert.False(cloth.gameObject.activeSelf);
+            Engine.Step(10);
+            Assert.True(cloth.gameObject.activeSelf && cloth.hideArea.activeSelf && cloth.puttingFlag);
+            Engine.Step(40);
+            Assert.True(animator.GetCurrentAnimatorStateInfo(3).IsName($"holdCloth({side})"));
+            Assert.Equal(1f, cloth.GetComponent<SkinnedMeshRenderer>().material.color.a);
+            Assert.True(cloth.clothFlag);
+            Assert.False(useTool.instance.beSeen());
+            if (face == KeyCode.A)
+            {
+                // C blows up the ground just ahead of shi's feet: shi leaves the ground with L still held
+                Input.mousePosition = Camera.main.WorldToScreenPoint(Level.player.transform.position - new Vector3(0, 0.6f, 1));
+                Game.Run(2, KeyCode.C);
+                Assert.False(Level.player.GetComponent<Cubemove2>().isGround);
+                Engine.Step(40);
+                Assert.False(cloth.gameObject.activeSelf || cloth.hideArea.activeSelf || cloth.clothFlag);
+            }
+            Input.Release(KeyCode.L);
+            Engine.Step(80);
+            Assert.False(cloth.gameObject.activeSelf || cloth.puttingFlag || cloth.hideArea.activeSelf);
+        }
         Assert.Empty(Engine.Exceptions);
     }
 

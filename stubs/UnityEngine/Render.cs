@@ -113,13 +113,22 @@ namespace UnityEngine
         public override string ToString() => $"AnimatorStateInfo({state}, {normalizedTime:F2})";
     }
 
-    /// <summary>No clips: a state is what the host plays, and its time grows by deltaTime each frame.</summary>
+    /// <summary>No clips: a state is what the host plays or what a transition it gave enters, and its time
+    /// grows by deltaTime each frame.</summary>
     public class Animator : Behaviour
     {
         Dictionary<int, (string state, float time)> layers = new Dictionary<int, (string, float)>();
         Dictionary<int, string> firstStates = new Dictionary<int, string>();
         Dictionary<string, object> parameters = new Dictionary<string, object>();
         Dictionary<int, float> weights = new Dictionary<int, float>();
+        List<(int layer, string from, string to, Func<Animator, bool> when, bool atEnd)> transitions =
+            new List<(int, string, string, Func<Animator, bool>, bool)>();
+
+        /// <summary>The host's side (Unity has no such call): a transition of the controller on a layer.
+        /// from null: the layer has no state yet; to null: the layer leaves its state. atEnd waits for
+        /// normalizedTime 1. The new state starts at time 0.</summary>
+        public void AddTransition(int layer, string from, string to, Func<Animator, bool> when, bool atEnd = false) =>
+            transitions.Add((layer, from, to, when, atEnd));
 
         public void Play(string stateName, int layer, float normalizedTime)
         {
@@ -135,6 +144,14 @@ namespace UnityEngine
         {
             foreach (int layer in layers.Keys.ToList())
                 layers[layer] = (layers[layer].state, layers[layer].time + dt);
+            foreach (int layer in transitions.Select(t => t.layer).Distinct().ToList())
+            {
+                AnimatorStateInfo now = GetCurrentAnimatorStateInfo(layer);
+                var go = transitions.FirstOrDefault(t => t.layer == layer && t.from == now.state && (!t.atEnd || now.normalizedTime >= 1) && t.when(this));
+                if (go.when == null) continue;
+                if (go.to == null) layers.Remove(layer);
+                else layers[layer] = (go.to, 0f);
+            }
         }
 
         internal override void EngineEnable()
@@ -148,6 +165,7 @@ namespace UnityEngine
             firstStates = new Dictionary<int, string>(firstStates);
             parameters = new Dictionary<string, object>(parameters);
             weights = new Dictionary<int, float>(weights);
+            transitions = new List<(int, string, string, Func<Animator, bool>, bool)>(transitions);
         }
 
         T Get<T>(string name) => parameters.TryGetValue(name, out object v) ? (T)v : default;
@@ -156,6 +174,7 @@ namespace UnityEngine
         public void SetFloat(string name, float value) => parameters[name] = value;
         public float GetFloat(string name) => Get<float>(name);
         public void SetInteger(string name, int value) => parameters[name] = value;
+        public int GetInteger(string name) => Get<int>(name);
         public void SetLayerWeight(int layerIndex, float weight) => weights[layerIndex] = weight;
         public float GetLayerWeight(int layerIndex) => weights.TryGetValue(layerIndex, out float w) ? w : 0f;
     }

@@ -39,13 +39,15 @@ public static class Program
             var body = p.GetComponent<Rigidbody>();
             s += $" | player {p.transform.position} v {body.velocity}";
             var move = p.GetComponent<Cubemove2>();
-            if (move) s += $" grounded {move.isGround} tool {UI_tool.instance?.toolID}"
+            if (move) s += $" grounded {move.isGround} tool {UI_tool.instance?.toolID} in use {useTool.instance?.ToolID}"
+                + $" cloth {player_amazingCloth.instance?.gameObject.activeSelf}"
                 + $" shield {p.GetComponentInChildren<player_shield>()?.shieldLife:F2} bullets {p.GetComponentInChildren<gun>()?.numBullet}"
                 + $" {Text("Be hited")}";
             s += $" | progress {gameManager.instance.getProcess()}";
         }
         s += $" | teng '{Text("tengText")}' shi '{Text("shiText")}' system '{Text("systemText")}'";
         s += $" | choices '{Text("chooseD1")}' '{Text("chooseD2")}' '{Text("chooseD3")}' | tips '{Text("tipsText")}' '{Text("talkTip")}'";
+        if (GameObject.Find("airGround") is GameObject a) s += $" | platform tilt {a.transform.localEulerAngles.x:F1}";
         foreach (GameObject c in GameObject.FindGameObjectsWithTag("cube"))
             s += $" | cube {c.transform.position} mass {c.GetComponent<enermy>().mass} lift {c.GetComponent<goUp>().upPower}";
         foreach (GameObject e in GameObject.FindGameObjectsWithTag("enemy").Where(e => e.GetComponent<_EnemyMode>()))

@@ -338,8 +338,6 @@ public static class Level
 
     // ---- scene 0: the story, an eye enemy and the way out ----
 
-    public static GameObject lookAtTeng;
-
     static void Story()
     {
         // the opening event starts half a second in
@@ -389,6 +387,10 @@ public static class Level
         var special = crossing.AddComponent<specialInicialize>();
         special.happenProcess = 3.9f;
         special.endProcess = 5;
+        // setting out (event 5): once its dialog has ended, loadScene (AfterProcess 5) goes to the boss
+        var setOff = Obj("setOff", null, new Vector3(0, 1, 12));
+        Box(setOff, new Vector3(2, 2, 1), true).gameObject.layer = 2;
+        setOff.AddComponent<touchEvent>().initialProcess = 5;
 
         // power cubes and a tilting platform
         for (int i = 0; i < 2; i++) PowerCube(new Vector3(0, 0.5f, 13 + i * 1.5f));
@@ -402,9 +404,13 @@ public static class Level
         stop.allow = 4;
         stop._mode = stopCam.mode.right;
 
-        var setCam = lookAtTeng = Obj("lookAtTeng");
-        setCam.SetActive(false);
-        setCam.AddComponent<setCam>().t = global::setCam.target.teng;
+        // after the choice the camera visits teng; after the entrance's event it is back on shi
+        foreach (var (name, t, p) in new[] { ("lookAtTeng", global::setCam.target.teng, 2), ("lookAtShi", global::setCam.target.shi, 3) })
+        {
+            var setCam = Obj(name, null, Vector3.zero, "_P Box_");
+            setCam.AddComponent<setCam>().t = t;
+            setCam.AddComponent<showUp>().judgeP = p;
+        }
 
         EyeEnemy(new Vector3(0, 1.5f, 20));
 
@@ -617,10 +623,19 @@ public static class Level
         cut.destroy = true;
         cut.judgeP = 1;
 
-        // the story resumes after the last event that happened
+        // the story resumes after the last event that happened; past the last one it is at 6, so that
+        // back in scene 0 loadScene (AfterProcess 5) does not send the player here again
         var resume = Obj("resume").AddComponent<setoutEvent>();
         resume.mode = setoutEvent.m.special;
         resume.min = 1; resume.max = 5;
+        resume.endChange = true; resume.endProcess = 6;
+
+        // the way back, behind the start, to scene 0 at pos1
+        var exit = Obj("exit", null, new Vector3(0, 1, -10));
+        Box(exit, new Vector3(2, 2, 1), true).gameObject.layer = 2;
+        var way = exit.AddComponent<touchScene>();
+        way.sceneNum = 0;
+        way.scenePos = 1;
     }
 
     // ---- scene 2: the workshop (prototype controller, endless ground, bloom demo) ----

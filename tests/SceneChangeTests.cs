@@ -29,17 +29,33 @@ public class SceneChangeTests
     }
 
     [Fact]
-    public void ProgressReachingAfterProcessLoadsTheNextSceneOnceItsDialogEnds()
+    public void ProgressReachingAfterProcessLoadsTheNextSceneOnceItsDialogEndsAndItsExitLeadsBackToPos1()
     {
         Game.Load(0);
+        Game.Run(30);
+        Game.EndDialog();
+        for (int i = 0; i < 300 && !GameObject.Find("talkTip"); i++) Game.Run(1, KeyCode.D);
+        Game.Run(1, KeyCode.F);
+        Game.Run(1, KeyCode.Return);
         Game.Run(2);
-        gameManager.instance.setProcess("=", 5);
+        Game.Run(1, KeyCode.Alpha1);
+        Game.EndDialog();
+        for (int i = 0; i < 1500 && gameManager.instance.getProcess() < 5; i++) Game.Run(1, KeyCode.D);
         Game.Run(10);
+        Assert.Equal("出发", eventsDialog.currentEvent.eventName);
         Assert.Equal(0, Level.scene);
 
-        for (int i = 0; i < 20 && Level.scene == 0; i++) { Game.Run(1, KeyCode.Return); Game.Run(10); }
-
+        Game.EndDialog();
+        for (int i = 0; i < 100 && Level.scene == 0; i++) Game.Run(1);
         Assert.Equal(1, Level.scene);
         Assert.Equal(5f, GlobalControl.instance.process);
+
+        // all events have happened: the boss scene puts the story past them, so scene 0 keeps the player
+        for (int i = 0; i < 400 && Level.scene == 1; i++) Game.Run(1, KeyCode.A);
+        Game.Run(60);
+        Assert.Equal(0, Level.scene);
+        Assert.Equal(1, GlobalControl.instance.p_pos);
+        Assert.Equal(GameObject.Find("pos1").transform.position.z, Level.player.transform.position.z, 1);
+        Assert.Empty(Engine.Exceptions);
     }
 }

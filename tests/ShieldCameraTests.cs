@@ -101,29 +101,35 @@ public class ShieldCameraTests
     public void CameraFollowsVisitsTengStopsAtTheMarkerAndShakes()
     {
         Game.Load(0);
-        Game.Run(5);
-        gameManager.instance.stillToTalk = false;
+        Game.Run(30);
+        Game.EndDialog();
         Transform cam = Level.camera.transform, shi = Level.player.transform;
-        Game.Run(60, KeyCode.D);
+        var follow = cam.GetComponent<camfollow>();
+        for (int i = 0; i < 300 && !GameObject.Find("talkTip"); i++) Game.Run(1, KeyCode.D);
         Engine.Step(100);
-        Assert.True(shi.position.z > 3f);
         Assert.True((cam.position - shi.position - new Vector3(10, 1.4f, 0)).magnitude < 0.05f);
 
-        var follow = cam.GetComponent<camfollow>();
-        Level.lookAtTeng.SetActive(true);
+        // once the choice has ended the camera goes to teng, and player input waits while it moves
+        Game.Run(1, KeyCode.F);
+        Game.Run(1, KeyCode.Return);
+        Game.Run(2);
+        Game.Run(1, KeyCode.Alpha1);
+        Game.EndDialog();
         Engine.Step(2);
         Assert.True(follow.moving);
         float z = shi.position.z;
         Game.Run(20, KeyCode.D);
         Assert.Equal(z, shi.position.z, 1);
-        for (int i = 0; i < 200 && follow.moving; i++) Engine.Step();
+        for (int i = 0; i < 300 && follow.moving; i++) Engine.Step();
         Assert.False(follow.moving);
         Assert.Equal(Level.teng.transform.position.z, cam.position.z, 1);
-        var back = Level.lookAtTeng.GetComponent<setCam>();
-        back.destination = shi;
-        Level.lookAtTeng.SetActive(true);
-        for (int i = 0; i < 200 && (i < 2 || follow.moving); i++) Engine.Step();
+
+        // once the entrance's event has ended it goes back to shi
+        for (int i = 0; i < 300 && gameManager.instance.getProcess() < 3; i++) Game.Run(1, KeyCode.D);
+        for (int i = 0; i < 300 && (eventsDialog.startFlag || !follow.moving); i++) Engine.Step();
+        for (int i = 0; i < 300 && follow.moving; i++) Engine.Step();
         Assert.Equal(shi.position.z, cam.position.z, 1);
+        Assert.Same(shi, follow.target);
 
         // near the stopCam marker the camera holds once it would pass `allow` beyond where it saw it
         shi.position = new Vector3(0, 0.6f, 36);

@@ -218,10 +218,11 @@ public static class Level
         // the shield and its shine
         var shieldObj = Obj("shield", p);
         var shield = shieldObj.AddComponent<player_shield>();
-        shield.shieldTime = 0.5f; shield.slowTime = 0.2f; shield.shieldRecover = 0.1f; shield.shieldRebuildTime = 3f;
+        shield.shieldTime = 0.5f; shield.slowTime = 0.2f; shield.shieldRecover = 0.01f; shield.shieldRebuildTime = 3f;
         shield.desPar = Particle("parShieldDes");
         var shine = Obj("shine", shieldObj, new Vector3(0, 0.1f, 0.55f));
         Box(shine, new Vector3(0.8f, 1f, 0.2f));
+        shine.layer = 2;
         Rend<MeshRenderer>(shine);
         shine.AddComponent<Light>().intensity = 4;
         var reflect = shine.AddComponent<shieldReflect>();

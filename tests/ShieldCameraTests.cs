@@ -16,25 +16,42 @@ public class ShieldCameraTests
     public void ShieldReflectsThenBlocksBreaksAndRebuilds()
     {
         Game.Load(0);
-        Game.Run(5);
+        Game.Run(30);
+        Game.EndDialog();
+        // right, through the story's stops at z 8 and 11, then up onto the first power cube, in the eye enemy's sight
+        Game.Run(230, KeyCode.D, KeyCode.LeftShift);
+        Game.Run(20, KeyCode.D, KeyCode.K);
+        Game.Run(5, KeyCode.D);
         var shield = Level.player.GetComponentInChildren<player_shield>();
-        delBullet_eye first = Fire(3f);          // made while the shield is down
+        var eye = GameObject.Find("enemy_eye/eye");
+        int shots = eye.GetComponent<AudioSource>().plays;
+
+        // L 10 frames after the eye's next shot: it meets the shine within shieldTime and flies back at the eye
+        for (int i = 0; i < 100 && eye.GetComponent<AudioSource>().plays == shots; i++) Engine.Step();
+        Game.Run(10);
+        int hits = Game.Find<showUI>("Be hited").num;
         Input.Hold(KeyCode.L);
-        Engine.Step(3);
-        Assert.True(shield.shine.activeSelf && shield.shield);
-        for (int i = 0; i < 30 && !first.reflectFlag; i++) Engine.Step();
-        Assert.True(first.reflectFlag);
-        Assert.True(first.bulletBody.velocity.z > 0);
+        for (int i = 0; i < 30 && Time.timeScale == 1; i++) Engine.Step();
         Assert.Equal(0.2f, Time.timeScale);
         Engine.Step(70);
         Assert.Equal(1f, Time.timeScale);
+        Assert.True(eye.GetComponent<enemy_hurt>().life < 3);
 
-        // after shieldTime the shine only blocks: a volley of four takes the shield's life and breaks it
+        // later shots are only blocked (the eye still sees shi behind the shine): each takes 0.3 of the
+        // shield's life, which creeps back until the next
         Assert.False(shield.shield);
-        var volley = new[] { Fire(1.5f, -0.2f, -0.25f), Fire(1.5f, 0.2f, -0.25f), Fire(1.5f, -0.2f, 0.25f), Fire(1.5f, 0.2f, 0.25f) };
-        for (int i = 0; i < 15 && gameManager.instance.p_shieldFlag; i++) Engine.Step();
-        Assert.All(volley, b => Assert.True(b.delflag && !b.reflectFlag));
+        int drops = 0, rises = 0;
+        for (int i = 0; i < 1000 && gameManager.instance.p_shieldFlag; i++)
+        {
+            float last = shield.shieldLife;
+            Engine.Step();
+            if (shield.shieldLife < last) drops++;
+            else if (shield.shieldLife > last) rises++;
+        }
         Assert.False(gameManager.instance.p_shieldFlag);
+        Assert.Equal(3, eye.GetComponentInParent<_EnemyMode>().mode);
+        Assert.True(drops >= 3 && rises > 100);
+        Assert.Equal(hits, Game.Find<showUI>("Be hited").num);
         Engine.Step();
         Assert.Equal(0f, GameObject.Find("shieldLife(bright)").GetComponent<Image>().fillAmount);
         Assert.Equal(1, GameObject.Find("shieldSE(des)").GetComponent<AudioSource>().plays);

@@ -397,16 +397,17 @@ public static class Level
         var special = crossing.AddComponent<specialInicialize>();
         special.happenProcess = 3.9f;
         special.endProcess = 5;
-        // setting out (event 5): once its dialog has ended, loadScene (AfterProcess 5) goes to the boss
-        var setOff = Obj("setOff", null, new Vector3(0, 1, 12));
-        Box(setOff, new Vector3(2, 2, 1), true).gameObject.layer = 2;
-        setOff.AddComponent<touchEvent>().initialProcess = 5;
 
         // power cubes and a tilting platform
         for (int i = 0; i < 2; i++) PowerCube(new Vector3(0, 0.5f, 13 + i * 1.5f));
         Platform(new Vector3(0, 1.5f, 30));
 
         Captions();
+
+        // setting out (event 5) at the end: once its dialog has ended, loadScene (AfterProcess 5) goes to the boss
+        var setOff = Obj("setOff", null, new Vector3(0, 1, 46));
+        Box(setOff, new Vector3(2, 2, 1), true).gameObject.layer = 2;
+        setOff.AddComponent<touchEvent>().initialProcess = 5;
 
         var marker = Obj("stopCam", null, new Vector3(0, 1, 44));
         Rend<MeshRenderer>(marker);

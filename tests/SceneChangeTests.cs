@@ -31,26 +31,22 @@ public class SceneChangeTests
     [Fact]
     public void ProgressReachingAfterProcessLoadsTheNextSceneOnceItsDialogEndsAndItsExitLeadsBackToPos1()
     {
-        Game.Load(0);
-        Game.Run(30);
-        Game.EndDialog();
-        for (int i = 0; i < 300 && !GameObject.Find("talkTip"); i++) Game.Run(1, KeyCode.D);
-        Game.Run(1, KeyCode.F);
-        Game.Run(1, KeyCode.Return);
-        Game.Run(2);
-        Game.Run(1, KeyCode.Alpha1);
-        Game.EndDialog();
-        for (int i = 0; i < 1500 && gameManager.instance.getProcess() < 5; i++) Game.Run(1, KeyCode.D);
+        Game.ToThePlatform();
+        for (int i = 0; i < 500 && gameManager.instance.getProcess() < 5; i++) Game.Run(1, KeyCode.D, KeyCode.LeftShift);
         Game.Run(10);
         Assert.Equal("出发", eventsDialog.currentEvent.eventName);
         Assert.Equal(0, Level.scene);
+        // near the stopCam marker the camera has held once it would pass `allow` beyond where it saw it
+        Transform cam = Level.camera.transform;
+        Assert.Equal((int)camfollow.camm.stop, cam.GetComponent<camfollow>().mode);
+        Assert.True(cam.position.z < Level.player.transform.position.z - 4f);
 
         Game.EndDialog();
         for (int i = 0; i < 100 && Level.scene == 0; i++) Game.Run(1);
         Assert.Equal(1, Level.scene);
         Assert.Equal(5f, GlobalControl.instance.process);
 
-        // all events have happened: the boss scene puts the story past them, so scene 0 keeps the player
+        // scene 1's exit leads back to scene 0 at pos1
         for (int i = 0; i < 400 && Level.scene == 1; i++) Game.Run(1, KeyCode.A);
         Game.Run(60);
         Assert.Equal(0, Level.scene);

@@ -15,11 +15,9 @@ public class ShieldCameraTests
     [Fact]
     public void ShieldReflectsThenBlocksBreaksAndRebuilds()
     {
-        Game.Load(0);
-        Game.Run(30);
-        Game.EndDialog();
-        // right, through the story's stops at z 8 and 11, then up onto the first power cube, in the eye enemy's sight
-        Game.Run(230, KeyCode.D, KeyCode.LeftShift);
+        // up onto the first power cube, in the eye enemy's sight
+        Game.ToTheCubes();
+        Game.Run(40, KeyCode.D, KeyCode.LeftShift);
         Game.Run(20, KeyCode.D, KeyCode.K);
         Game.Run(5, KeyCode.D);
         var shield = Level.player.GetComponentInChildren<player_shield>();
@@ -127,7 +125,7 @@ public class ShieldCameraTests
     }
 
     [Fact]
-    public void CameraFollowsVisitsTengStopsAtTheMarkerAndShakes()
+    public void CameraFollowsVisitsTengComesBackAndShakes()
     {
         Game.Load(0);
         Game.Run(30);
@@ -159,14 +157,6 @@ public class ShieldCameraTests
         for (int i = 0; i < 300 && follow.moving; i++) Engine.Step();
         Assert.Equal(shi.position.z, cam.position.z, 1);
         Assert.Same(shi, follow.target);
-
-        // near the stopCam marker the camera holds once it would pass `allow` beyond where it saw it
-        shi.position = new Vector3(0, 0.6f, 36);
-        Engine.Step(60);
-        Game.Run(200, KeyCode.D);
-        Assert.True(shi.position.z > 45f);
-        Assert.Equal((int)camfollow.camm.stop, follow.mode);
-        Assert.True(cam.position.z < shi.position.z - 4f);
 
         Quaternion still = cam.rotation;
         ShakeCamera.instance.shake();

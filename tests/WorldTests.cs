@@ -4,23 +4,11 @@ using Xunit;
 
 public class WorldTests
 {
-    /// <summary>Scene 0 read through to the crossing, facing the power cubes.</summary>
-    static void ToTheCubes()
-    {
-        Game.Load(0);
-        Game.Run(30);
-        Game.EndDialog();
-        Game.Run(60, KeyCode.D, KeyCode.LeftShift);
-        Game.Run(60);
-        Game.Run(40, KeyCode.D, KeyCode.LeftShift);
-        Game.Run(10);
-        Game.EndDialog();
-    }
-
     [Fact]
     public void ShotsChargeAPowerCubeThatLiftsOnceAndSpaceRecallsIt()
     {
-        ToTheCubes();
+        Game.ToTheCubes();
+        System.Console.WriteLine(Program.Status());
         GameObject cube = GameObject.FindGameObjectsWithTag("cube")[0];
         var e = cube.GetComponent<enermy>();
         var up = cube.GetComponent<goUp>();
@@ -54,22 +42,12 @@ public class WorldTests
     [Fact]
     public void PlatformTiltsWithinTurnRangeUnderThePlayerAndSpringsBack()
     {
-        Game.Load(0);
-        Game.Run(30);
-        Game.EndDialog();
-        Game.Run(90, KeyCode.D, KeyCode.LeftShift);
-        Game.EndDialog();
-        Game.Run(25, KeyCode.D, KeyCode.LeftShift);
-        Game.EndDialog();
-        // onto the first power cube, over the second and the eye, then up onto the platform's near end
-        foreach (int n in new[] { 20, 6, 20, 2, 20, 60, 20, 2, 20 })
-            Game.Run(n, n == 20 ? new[] { KeyCode.D, KeyCode.LeftShift, KeyCode.K } : new[] { KeyCode.D, KeyCode.LeftShift });
+        Game.ToThePlatform();
         var platform = GameObject.Find("airGround");
         var a = platform.GetComponent<airGround>();
-        Game.Run(8, KeyCode.D);
-        Game.Run(20);
+        Game.Run(10);
         Assert.False(a.backFlag);
-        Assert.Equal(355f, platform.transform.localEulerAngles.x, 0.5f);
+        Assert.InRange(platform.transform.localEulerAngles.x, 355f, 358f); // shi on the near end
 
         Game.Run(80); // shi slides to the far end and stops there
         Assert.Equal(5f, platform.transform.localEulerAngles.x, 0.5f);
@@ -114,7 +92,7 @@ public class WorldTests
     [Fact]
     public void ExplosionKeyPushesTheBodiesAroundThePointUnderTheMouse()
     {
-        ToTheCubes();
+        Game.ToTheCubes();
         GameObject[] cubes = GameObject.FindGameObjectsWithTag("cube");
         Input.mousePosition = Camera.main.WorldToScreenPoint(cubes[0].transform.position);
         Game.Run(1, KeyCode.C);

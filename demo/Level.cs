@@ -180,7 +180,7 @@ public static class Level
     {
         var p = Obj("shi", sandT, Vector3.zero, "Player");
         Box(p, new Vector3(0.6f, 1.2f, 0.6f));
-        Body(p, drag: 2f).mass = 60;
+        Body(p, drag: 2f).mass = 400; // as heavy as a power cube: an explosion pushes both alike
         p.AddComponent<turn2>();
         var controler = p.AddComponent<playerControler>();
         controler.walkSpeed = 6; controler.runSpeed = 14;

@@ -41,9 +41,11 @@ public static class Program
             var move = p.GetComponent<Cubemove2>();
             if (move) s += $" grounded {move.isGround} tool {UI_tool.instance?.toolID} in use {useTool.instance?.ToolID}"
                 + $" cloth {player_amazingCloth.instance?.gameObject.activeSelf}"
-                + $" shield {p.GetComponentInChildren<player_shield>()?.shieldLife:F2} bullets {p.GetComponentInChildren<gun>()?.numBullet}"
+                + $" shield {p.GetComponentInChildren<player_shield>()?.shieldLife:F2} raised {p.transform.Find("shield/shine").gameObject.activeSelf}"
+                + $" bullets {p.GetComponentInChildren<gun>()?.numBullet} time {Time.timeScale}"
                 + $" {Text("Be hited")}";
-            s += $" | progress {gameManager.instance.getProcess()}";
+            s += $" | progress {gameManager.instance.getProcess()} | camera {Camera.main.transform.position}"
+                + (Camera.main.GetComponent<camfollow>() is camfollow cf && cf.moving ? " moving" : "");
         }
         s += $" | teng '{Text("tengText")}' shi '{Text("shiText")}' system '{Text("systemText")}'";
         s += $" | choices '{Text("chooseD1")}' '{Text("chooseD2")}' '{Text("chooseD3")}' | tips '{Text("tipsText")}' '{Text("talkTip")}'";

@@ -51,7 +51,8 @@ public static class Game
     }
 
     /// <summary>On from the power cubes by keys: onto the first cube, along the second, over the eye enemy
-    /// (a jump and a double jump) and up onto the near end of the tilting platform.</summary>
+    /// (a jump and a double jump) and up onto the near end of the tilting platform. Each number is a run of
+    /// frames with D and LeftShift held; a negative one holds K too.</summary>
     public static void ToThePlatform()
     {
         ToTheCubes();

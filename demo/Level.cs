@@ -174,6 +174,13 @@ public static class Level
         var leave = Obj("loadScene").AddComponent<loadScene>();
         leave.scene_num = scene == 0 ? 1 : 0;
         leave.AfterProcess = scene == 0 ? 5 : -1;
+
+        // the way out, behind the start: from the story to the boss at pos0, from the boss back at pos1
+        var exit = Obj("exit", null, new Vector3(0, 1, -10));
+        Box(exit, new Vector3(2, 2, 1), true).gameObject.layer = 2;
+        var way = exit.AddComponent<touchScene>();
+        way.sceneNum = scene == 0 ? 1 : 0;
+        way.scenePos = scene == 0 ? 0 : 1;
     }
 
     static GameObject Player(GameObject sandT)
@@ -424,13 +431,6 @@ public static class Level
         }
 
         EyeEnemy(new Vector3(0, 1.5f, 20));
-
-        // the way to the boss, behind the start
-        var exit = Obj("exit", null, new Vector3(0, 1, -10));
-        Box(exit, new Vector3(2, 2, 1), true).gameObject.layer = 2;
-        var way = exit.AddComponent<touchScene>();
-        way.sceneNum = 1;
-        way.scenePos = 0;
     }
 
     static void Captions()
@@ -640,13 +640,6 @@ public static class Level
         resume.mode = setoutEvent.m.special;
         resume.min = 1; resume.max = 5;
         resume.endChange = true; resume.endProcess = 6;
-
-        // the way back, behind the start, to scene 0 at pos1
-        var exit = Obj("exit", null, new Vector3(0, 1, -10));
-        Box(exit, new Vector3(2, 2, 1), true).gameObject.layer = 2;
-        var way = exit.AddComponent<touchScene>();
-        way.sceneNum = 0;
-        way.scenePos = 1;
     }
 
     // ---- scene 2: the workshop (prototype controller, endless ground, bloom demo) ----

@@ -655,7 +655,7 @@ public static class Level
         Box(player, new Vector3(1, 1, 1));
         Body(player);
         var move = player.AddComponent<Cubemove>();
-        move.speed = 0.1f; move.Jumppower = 2000; move.dpower = 20;
+        move.speed = 5f; move.Jumppower = 2000; move.dpower = 20;
         var anim = player.AddComponent<animations>();
         anim.touch = move;
         player.AddComponent<Animator>();

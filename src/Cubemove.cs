@@ -38,12 +38,12 @@ public class Cubemove : MonoBehaviour {
         manspeed = cuberigid.velocity.y;
         if (Input.GetKey(KeyCode.D))
         {
-            // The movement is per frame, not scaled by time, so speed depends on frame rate.
-            gameObject.transform.Translate(Vector3.forward * speed, Space.World);
+            // speed is in units per second, so the movement does not depend on frame rate.
+            gameObject.transform.Translate(Vector3.forward * speed * Time.deltaTime, Space.World);
         }
         if (Input.GetKey(KeyCode.A))
         {
-            gameObject.transform.Translate(Vector3.back * speed, Space.World);
+            gameObject.transform.Translate(Vector3.back * speed * Time.deltaTime, Space.World);
         }        
         if (!IsGrounded())
         {

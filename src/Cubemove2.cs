@@ -229,12 +229,12 @@ public class Cubemove2 : MonoBehaviour
 
             if (!(cuberigid.velocity.y < -0.01f && cuberigid.velocity.y >= -limitDownSpeed))
             {
-                if (cuberigid.velocity.y > -limitDownSpeed)
+                if (cuberigid.velocity.y < -limitDownSpeed)
                 {
-                    // Only a local copy is changed and the method returns, so the fall speed limit
-                    // has no effect on the Rigidbody.
+                    // A fall faster than limitDownSpeed is held at that speed.
                     Vector3 targetVelocity = cuberigid.velocity;
                     targetVelocity.Set(cuberigid.velocity.x, -limitDownSpeed, cuberigid.velocity.z);
+                    cuberigid.velocity = targetVelocity;
                     return;
                 }
                

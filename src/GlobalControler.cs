@@ -32,6 +32,7 @@ public class GlobalControler : MonoBehaviour {
         gameManager.instance.p_moveFlag = GlobalControl.instance.p_moveFlag;
         gameManager.instance.p_runFlag = GlobalControl.instance.p_runFlag;
         gameManager.instance.p_jumpFlag = GlobalControl.instance.p_jumpFlag;
+        gameManager.instance.p_doubleJumpFlag = GlobalControl.instance.p_doubleJumpFlag;
 
         // A process of 0 is taken as unset and leaves the scene's own process.
         if (GlobalControl.instance.process != 0)
@@ -78,7 +79,6 @@ public class GlobalControler : MonoBehaviour {
         GlobalControl.instance.p_jumpFlag = gameManager.instance.p_jumpFlag;
 
         GlobalControl.instance.process = gameManager.instance.getProcess();
-        // The double-jump flag is saved but is not restored in Start.
         GlobalControl.instance.p_doubleJumpFlag = gameManager.instance.p_doubleJumpFlag;
     }
 

@@ -27,11 +27,11 @@ public class ShakeCamera : MonoBehaviour
             // Slerp by shakeSpeed each frame; the loop ends only at an exact rotation match.
             transform.localRotation = Quaternion.Slerp(transform.localRotation, shakeQua.localRotation, shakeSpeed);
             yield return new WaitForEndOfFrame();
-        } while (transform.rotation != shakeQua.rotation);
+        } while (transform.localRotation != shakeQua.localRotation);
 
-        while (transform.rotation != originalR)
+        while (transform.localRotation != originalR)
         {
-            transform.localRotation = Quaternion.Slerp(transform.rotation, originalR, shakeSpeed);
+            transform.localRotation = Quaternion.Slerp(transform.localRotation, originalR, shakeSpeed);
             yield return new WaitForEndOfFrame();
         }
     }

@@ -94,9 +94,9 @@ public class camfollow: MonoBehaviour {
     }
     public void move(Transform destination)
     {
-        rSlowY = slowY;
+        if (!moving) rSlowY = slowY;
         // slowY is changed for the move and put back when checkMove passes; rSlowY holds the old
-        // value.
+        // value, kept from before the first of several moves.
         slowY = slowX;
         moving = true;
         target = destination;

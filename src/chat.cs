@@ -40,7 +40,7 @@ public class chat : MonoBehaviour {
         color = imgApl.color;
         // The panel fades in to a fixed alpha of 0.5, not the material's own alpha.
         originalApl = .5f;
-        imgApl.color = new Color(color.r,color.b,color.g,0f);
+        imgApl.color = new Color(color.r,color.g,color.b,0f);
         image.SetActive(false);
         text.GetComponent<Text>().text = string.Empty;
     }
@@ -51,7 +51,7 @@ public class chat : MonoBehaviour {
         // a and b hold the SmoothDamp velocities for alpha and fill in fields, so the easing
         // carries across frames. printTime and delTime are roughly the seconds to arrive.
         apl = Mathf.SmoothDamp(apl, originalApl, ref a, printTime);
-        imgApl.color = new Color(color.r, color.b, color.g, apl);
+        imgApl.color = new Color(color.r, color.g, color.b, apl);
         fillAmount = Mathf.SmoothDamp(fillAmount, 1, ref b, printTime);
         image.GetComponent<Image>().fillAmount = fillAmount;
     }
@@ -59,10 +59,10 @@ public class chat : MonoBehaviour {
     public void delImage()
     {
         apl = Mathf.SmoothDamp(apl, 0, ref a, delTime);
-        imgApl.color = new Color(color.r, color.b, color.g,apl);
+        imgApl.color = new Color(color.r, color.g, color.b,apl);
         fillAmount = Mathf.SmoothDamp(fillAmount, 0, ref b, delTime);
         image.GetComponent<Image>().fillAmount = fillAmount;
-        if(image.GetComponent<Image>().fillAmount==1)
+        if(image.GetComponent<Image>().fillAmount<0.001f)
         {
             image.SetActive(false);
         }

@@ -26,6 +26,7 @@ public class cubeFade : MonoBehaviour {
 
 		if(matFlag){
 			// Objects start fully transparent and keep their original alpha in c1.
+			c = c0;
 			cubeMat.material.SetColor("_Color", c0);
 		}else{
 			Debug.Log("没有找到材质.");
@@ -39,8 +40,8 @@ public class cubeFade : MonoBehaviour {
 
 		this.gameObject.SetActive(true);
 
-		// The material alpha is read here while c is what gets lerped; c starts all zero, so
-		// showing eases up from black transparent.
+		// The material alpha is read here while c is what gets lerped; c starts as the
+		// transparent real colour, so showing eases up from there.
 		if (cubeMat.material.GetColor ("_Color").a <= c1.a - 0.05f) {
 			c = Color.Lerp (c, c1, showingT);
 			cubeMat.material.SetColor ("_Color", c);

@@ -255,8 +255,8 @@ public class delBullet_eye : MonoBehaviour
             visualDestroy();
         }
         
-        // Turns the trail to face away from the direction of travel; with zero velocity
-        // LookRotation gets a zero vector.
-        par.transform.SetPositionAndRotation(par.transform.position, Quaternion.LookRotation(-bulletBody.velocity));
+        // Turns the trail to face away from the direction of travel; a bullet at rest keeps it.
+        if (bulletBody.velocity != Vector3.zero)
+            par.transform.SetPositionAndRotation(par.transform.position, Quaternion.LookRotation(-bulletBody.velocity));
     }
 }

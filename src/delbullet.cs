@@ -184,7 +184,7 @@ public class delbullet : MonoBehaviour
                 tran.material.SetColor("_TintColor", new Color(color.r, color.g, color.b, pa));
 
                 par = Mathf.Lerp(par, 0f, adt);
-                parBody.material.SetColor("_TintColor", new Color(color.r, color.g, color.b, par));
+                parBody.material.SetColor("_TintColor", new Color(originalParColor.r, originalParColor.g, originalParColor.b, par));
 
                 // color was read before this frame's SetColor, so removal waits one extra frame
                 // after alpha drops below the limit.

@@ -37,9 +37,11 @@ public class enemy_EyeAnim : _EnemyAnim {
             {
                 anim.SetBool("blink", false);
             }
-            // Queued every frame in idle mode 1, unlike the follower, which checks IsInvoking
-            // first.
-            Invoke("blink", blinkRepeatRate);
+            // Stops a new blink from being queued every frame, as the follower does.
+            if (!IsInvoking("blink"))
+            {
+                Invoke("blink", blinkRepeatRate);
+            }
         }
         else if (move.mode == 2)
         {

@@ -101,15 +101,15 @@ public class enermy : MonoBehaviour
         {
             if (transform.localEulerAngles.z < 180)
             {
-                // Every clamp writes (angle,0,0), so it also clears y and z.
-                transform.localEulerAngles = new Vector3(20, 0, 0);
+                // Every clamp writes its own axis only, so it also clears the other two.
+                transform.localEulerAngles = new Vector3(0, 0, 20);
             }
         }
         if (transform.localEulerAngles.z < 340)
         {
             if (transform.localEulerAngles.z > 180)
             {
-                transform.localEulerAngles = new Vector3(340, 0, 0);
+                transform.localEulerAngles = new Vector3(0, 0, 340);
             }
         }
 

@@ -42,7 +42,7 @@ public class eventsDialog : MonoBehaviour
         isDone = false;
         DIndex = 0;
         SIndex = 0;
-        instance = null;
+        instance = this;
         chooseDs = new List<Text>();
         chooseDs.Add(chooseD1);
         chooseDs.Add(chooseD2);
@@ -237,9 +237,9 @@ public class eventsDialog : MonoBehaviour
         {
             CancelInvoke("step");
             isDone = false;
-            // The next dialog's action fires when this line is left, before that dialog's own text
-            // appears.
-            funtion(DIndex + 1);
+            // The next dialog's action fires when this dialog's last line is left, before that
+            // dialog's own text appears.
+            if (SIndex + 1 >= currentEvent.conversation.dialogs[DIndex].NumOfSentences) funtion(DIndex + 1);
             nextWord();
         }
     }

@@ -12,10 +12,9 @@ public class explosionText : MonoBehaviour
     }
 
     /// <summary>
-    /// Input is read in FixedUpdate, so a C press falling between physics steps can be missed or
-    /// seen twice.
+    /// Input is read in Update, once for each frame, so every C press is seen once.
     /// </summary>
-    private void FixedUpdate()
+    private void Update()
     {
         if (Input.GetKeyDown(KeyCode.C))
         {

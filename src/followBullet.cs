@@ -57,8 +57,8 @@ public class followBullet : MonoBehaviour
             
             rig.drag = 1f;
         }
-        // Points the par child against the velocity, like a trail; a zero velocity gives a zero
-        // look vector.
-        par.transform.SetPositionAndRotation(par.transform.position, Quaternion.LookRotation(-rig.velocity));
+        // Points the par child against the velocity, like a trail; a bullet at rest keeps it.
+        if (rig.velocity != Vector3.zero)
+            par.transform.SetPositionAndRotation(par.transform.position, Quaternion.LookRotation(-rig.velocity));
     }
 }

@@ -145,7 +145,7 @@ public class gameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Ground pieces get showUp here as well, matching showPBox.
+    /// Ground pieces get hide here as well, matching showPBox.
     /// </summary>
     public void hidePBox()
     {
@@ -158,9 +158,9 @@ public class gameManager : MonoBehaviour
         }
         foreach (GameObject g in PGrounds)
         {
-            if (g.GetComponent<showUp>())
+            if (g.GetComponent<hide>())
             {
-                g.GetComponent<showUp>().fun();
+                g.GetComponent<hide>().fun();
             }
         }
     }

@@ -29,8 +29,7 @@ public class goUp : MonoBehaviour
         if (i)
         {
             gameObject.GetComponent<AudioSource>().Play();
-            // Force adds the world position, so the push grows with distance from origin.
-            body.AddForce(transform.position + Vector3.up * upPower);
+            body.AddForce(Vector3.up * upPower);
             i = false;
         }
     }

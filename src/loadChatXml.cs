@@ -19,7 +19,7 @@ public class loadChatXml : MonoBehaviour {
                 string path = Application.streamingAssetsPath;
                 string filename = "e.xml";
                 XmlSerializer xs = new XmlSerializer(typeof(Events));
-                FileStream fs = new FileStream(Path.Combine(path, filename), FileMode.Open);
+                using FileStream fs = new FileStream(Path.Combine(path, filename), FileMode.Open);
                 XmlReaderSettings settings = new XmlReaderSettings();
                 settings.DtdProcessing = DtdProcessing.Parse;
                 settings.XmlResolver = null;

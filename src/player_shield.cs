@@ -71,7 +71,7 @@ public class player_shield : MonoBehaviour {
 	public void shineOff(){
 
 		shine.SetActive (false);
-		CancelInvoke ("shieldOff");
+		shieldOff ();
 
 	}
 

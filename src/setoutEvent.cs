@@ -17,8 +17,7 @@ public class setoutEvent : MonoBehaviour
     public void checkHappened()
     {
         float i;
-        // The loop stops at a null event or past max; on hitting an unhappened event, i is raised
-        // once more before the break.
+        // The loop stops at a null event, past max, or at the first unhappened event.
         for (i = min; Events.instance.getEvent(i) != null && i <= max; i++)
         {
             if (!Events.instance.getEvent(i).happened)
@@ -27,7 +26,6 @@ public class setoutEvent : MonoBehaviour
                 // min 3 and event 5 unhappened, it becomes 4.
                 initialProcess = i - 1;
                 if (initialProcess < min) initialProcess = min;
-                i++;
                 break;
             }
 

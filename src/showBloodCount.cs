@@ -6,9 +6,8 @@ public class showBloodCount : MonoBehaviour {
 
 	void Start () {
 		
-		// GameObject.Find cannot find inactive objects, so _BossHp must start active and each
-		// trigger must Start before the first one hides it.
-		hp = GameObject.Find ("_BossHp");
+		// Looked up under the main canvas, which also finds it once another trigger has hidden it.
+		hp = gameManager.instance.MainCanvas.transform.Find ("_BossHp").gameObject;
 		hp.SetActive (false);
 
 	}

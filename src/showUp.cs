@@ -78,8 +78,9 @@ public class showUp : MonoBehaviour
                 turnUp();
                 break;
         }
-        // Deactivated after scheduling, so the delay Invoke still fires later on this object.
-        gameObject.SetActive(false);
+        // Deactivated after scheduling, so the delay Invoke still fires later on this object; the
+        // on mode keeps what turnUp showed.
+        gameObject.SetActive(mode == m.on);
         fun();
     }
 

@@ -131,6 +131,7 @@ public class EnemyTests
     public void FollowerBossAimsFiresHomingVolleysAndIsHurtOnItsBackAndEye()
     {
         Game.Load(1);
+        new GameObject("bossGate2").AddComponent<showBloodCount>(); // a second trigger finds the bar the first has hidden
         Game.Run(1);
         var gun = Level.boss.GetComponentInChildren<enemy_FollowerShoot>();
         var life = Level.boss.GetComponentInChildren<enemy_FollowerHurt>();

@@ -151,7 +151,10 @@ public class PlayerTests
         Game.Run(80);
         Assert.Equal(1, useTool.instance.ToolID);
         Game.Run(3, KeyCode.L);
-        Assert.True(Level.player.GetComponentInChildren<player_shield>().shine.activeSelf);
+        var shield = Level.player.GetComponentInChildren<player_shield>();
+        Assert.True(shield.shine.activeSelf && shield.shield);
+        Game.Run(2);
+        Assert.False(shield.shine.activeSelf || shield.shield); // the shield goes down with the shine
         Assert.Empty(Engine.Exceptions);
     }
 

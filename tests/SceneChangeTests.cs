@@ -10,6 +10,7 @@ public class SceneChangeTests
         Game.Run(30);
         Game.EndDialog();
         gameManager.instance.p_runFlag = false;
+        gameManager.instance.p_doubleJumpFlag = false;
 
         for (int i = 0; i < 400 && Level.scene == 0; i++) Game.Run(1, KeyCode.A);
 
@@ -19,7 +20,7 @@ public class SceneChangeTests
         Game.Run(1);
         var fade = sceneCut.instance.image.GetComponent<CanvasGroup>();
         Assert.True(fade.alpha > 0.5f);
-        Assert.False(gameManager.instance.p_runFlag);
+        Assert.False(gameManager.instance.p_runFlag || gameManager.instance.p_doubleJumpFlag);
         Game.Run(60);
         Assert.Equal(1f, gameManager.instance.getProcess());
         Assert.Equal(GameObject.Find("pos0").transform.position.z, Level.player.transform.position.z, 1);

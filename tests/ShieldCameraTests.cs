@@ -91,6 +91,7 @@ public class ShieldCameraTests
                 // C blows up the ground just ahead of shi's feet: shi leaves the ground with L still held
                 Input.mousePosition = Camera.main.WorldToScreenPoint(Level.player.transform.position - new Vector3(0, 0.6f, 1));
                 Game.Run(2, KeyCode.C);
+                Engine.Step(1);
                 Assert.False(Level.player.GetComponent<Cubemove2>().isGround);
                 Engine.Step(40);
                 Assert.False(cloth.gameObject.activeSelf || cloth.hideArea.activeSelf || cloth.clothFlag);

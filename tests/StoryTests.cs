@@ -77,6 +77,7 @@ public class StoryTests
         var resume = new GameObject("resume").AddComponent<setoutEvent>();
         resume.mode = setoutEvent.m.special;
         resume.min = 1; resume.max = 5;
+        resume.endChange = true; resume.endProcess = 6; // only event 5 has not happened: the end is not reached
         Engine.Step(2);
         Assert.Equal(4f, gm.getProcess());
         Assert.True(eventsDialog.startFlag);
@@ -137,7 +138,10 @@ public class StoryTests
         mark.destination = Level.teng.transform;
         mark.up = 1; mark.right = 0.5f;
         float height = Level.teng.transform.position.y + 1;
+        var on = new GameObject("on").AddComponent<showUp>();
+        on.mode = showUp.m.on;
         Engine.Step(1);
+        Assert.True(on.gameObject.activeSelf);
         Assert.True(gm.stillToTalk);
         Assert.Null(Obj("talkFlag"));
         Assert.Equal("按下 [A] [D] 移动", Say("tipsText"));

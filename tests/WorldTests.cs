@@ -23,6 +23,7 @@ public class WorldTests
         Game.Run(100);
         Assert.Equal(1, sound.plays);
         Assert.InRange(cube.transform.position.y, 1.5f, 7f);
+        Assert.Equal(13f, cube.transform.position.z, 4); // straight up
         Assert.True(cube.GetComponent<Renderer>().material.GetFloat("_EmissionGain") > 0.2f);
 
         var g = Level.player.GetComponentInChildren<gun>();
@@ -64,8 +65,9 @@ public class WorldTests
     public void CaptionsFadeInPrintTheLineOfTheProcessAndFadeOut()
     {
         Game.Load(0);
-        Game.Run(1);
         var c = Game.Find<chat>("Canvas");
+        c.imgApl.color = new Color(0.1f, 0.2f, 0.3f, 0.8f);
+        Game.Run(1);
         Image image = c.transform.Find("Image").GetComponent<Image>();
         Text text = c.transform.Find("Text").GetComponent<Text>();
         c.output = true;
@@ -81,6 +83,7 @@ public class WorldTests
         }
         Assert.True(image.fillAmount > fill);
         Assert.True(c.imgApl.color.a > 0.4f);
+        Assert.True(c.imgApl.color.g == 0.2f && c.imgApl.color.b == 0.3f); // the panel keeps its own colour
         c.process = 0;
         c.output = false;
         Game.Run(30);
@@ -96,6 +99,7 @@ public class WorldTests
         GameObject[] cubes = GameObject.FindGameObjectsWithTag("cube");
         Input.mousePosition = Camera.main.WorldToScreenPoint(cubes[0].transform.position);
         Game.Run(1, KeyCode.C);
+        Game.Run(1); // the push moves them in the next physics step
         foreach (GameObject cube in cubes) Assert.True(cube.GetComponent<Rigidbody>().velocity.y > 0.5f);
         Assert.True(cubes[1].GetComponent<Rigidbody>().velocity.z > 1);
     }

@@ -42,7 +42,7 @@ public class chat : MonoBehaviour {
         originalApl = .5f;
         imgApl.color = new Color(color.r,color.g,color.b,0f);
         image.SetActive(false);
-        text.GetComponent<Text>().text = string.Empty;
+        text.text = string.Empty;
     }
 
     public void printImage()
@@ -70,13 +70,13 @@ public class chat : MonoBehaviour {
 
     public void printText(string massage)
     {
-        text.GetComponent<Text>().text = massage;
+        text.text = massage;
         text.gameObject.SetActive(true);
     }
 
     public void delText()
     {
-        text.GetComponent<Text>().text = string.Empty;
+        text.text = string.Empty;
         text.gameObject.SetActive(false);
     }
 

@@ -11,7 +11,7 @@ public class enemy_EyeAnim : _EnemyAnim {
         {
             if (t.name == "model")
             {
-                anim = t.gameObject.transform.GetComponent<Animator>();
+                anim = t.GetComponent<Animator>();
             }
         }
     }

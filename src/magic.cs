@@ -35,7 +35,7 @@ public class magic : MonoBehaviour
         {
             return;
         }
-        _magic = (GameObject)Instantiate(magic_GoUp, gameObject.transform.position, gameObject.transform.localRotation);
+        _magic = Instantiate(magic_GoUp, gameObject.transform.position, gameObject.transform.localRotation);
         _magic.transform.parent = gameObject.transform;
         i = 0;
         flag = true;

@@ -44,13 +44,13 @@ public class objectPools :MonoBehaviour
             }
             else
             {
-                g = (GameObject)Instantiate(g, position, qua);
+                g = Instantiate(g, position, qua);
             }
         }
         else
         {
             pools.Add(type, new Stack<GameObject>());
-            g = (GameObject)Instantiate(g, position, qua);
+            g = Instantiate(g, position, qua);
         }
         return g;
     }

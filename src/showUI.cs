@@ -18,7 +18,7 @@ public class showUI : MonoBehaviour {
 	void Update () {
 
 		// num is only shown here, and the text is rebuilt every frame.
-		this.text.GetComponent<Text> ().text = "Be Hited=" + num;
+		this.text.text = "Be Hited=" + num;
 
 	}
 }

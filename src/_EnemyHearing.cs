@@ -46,12 +46,11 @@ public class _EnemyHearing : MonoBehaviour
     {
         if(heared&&noisePosition)
         {
-            Vector3 vector =new Vector3(noisePosition.position.x, noisePosition.position.y, noisePosition.position.z)-new Vector3(turnEye.position.x, turnEye.position.y, turnEye.position.z);
+            Vector3 vector = noisePosition.position - turnEye.position;
             distance = vector.magnitude;
-            float length = vector.magnitude;
             // cos is the cosine between the eye's forward and the direction to the noise, and 0.5
             // accepts up to 60 degrees either side. A noise 90 degrees off gives 0 and fails.
-            cos = Vector3.Dot(vector, turnEye.forward) / length;
+            cos = Vector3.Dot(vector, turnEye.forward) / distance;
             if (cos >= 0.5f)
             {
                 turnAble = true;

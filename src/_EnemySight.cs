@@ -33,18 +33,17 @@ public class _EnemySight : MonoBehaviour
     public virtual bool CanSeePlayer(Transform turnEye)
     {
         Debug.DrawRay(turnEye.position,turnEye.forward*eyeRange,Color.red);
-        Vector3 vector = new Vector3(gameManager.instance.player.transform.position.x, gameManager.instance.player.transform.position.y, gameManager.instance.player.transform.position.z) - new Vector3(turnEye.position.x, turnEye.position.y, turnEye.position.z);
+        Vector3 vector = gameManager.instance.player.transform.position - turnEye.position;
 
         Debug.DrawRay(turnEye.position,vector,Color.green);
         distance =  vector.magnitude;
-        float length =  vector.magnitude;
 
 
-        if (length <= eyeRange)
+        if (distance <= eyeRange)
         {
             // The turn test uses the parent's right axis rather than the eye's forward, so it
             // follows the body and not the swivelling eye.
-            cos = Vector3.Dot(vector,transform.parent.right) / length;
+            cos = Vector3.Dot(vector,transform.parent.right) / distance;
 
             if (cos >= allowCos)
             {//allowCos是判断转动的范围
@@ -55,7 +54,7 @@ public class _EnemySight : MonoBehaviour
                 turnAble = false;
             }
 
-            float cosToEye = Vector3.Dot(vector, turnEye.forward) / length;
+            float cosToEye = Vector3.Dot(vector, turnEye.forward) / distance;
             // 0.7 as a cosine allows about 45 degrees off the eye's forward. A player straight
             // ahead gives 1 and passes; one at right angles gives 0 and fails.
             if (cosToEye > 0.7f)

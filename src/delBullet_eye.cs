@@ -81,9 +81,7 @@ public class delBullet_eye : MonoBehaviour
     {
         if (!delflag)
         {
-            Rigidbody bulletBody = GetComponent<Rigidbody>();
             bulletBody.velocity = Vector3.zero;
-            Light l = gameObject.GetComponent<Light>();
             l.intensity = 0;
             delflag = true;
         }

@@ -139,7 +139,6 @@ public class delbullet : MonoBehaviour
     {
         Rigidbody bulletBody = GetComponent<Rigidbody>();
         bulletBody.velocity = Vector3.zero;
-        Light l = gameObject.GetComponent<Light>();
         l.intensity = 0;
         foreach (Transform child in gameObject.transform)
         {

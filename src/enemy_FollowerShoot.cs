@@ -38,8 +38,7 @@ public class enemy_FollowerShoot : _EnemyShoot {
 
             GetComponent<AudioSource>().Play();
 
-            delBullet_Follower d = shellInstance.gameObject.GetComponent<delBullet_Follower>();
-            d.Reset();
+            shellInstance.GetComponent<delBullet_Follower>().Reset();
 
             shellInstance.AddForce(transform.forward * shootpower, ForceMode.VelocityChange);
 
@@ -69,14 +68,10 @@ public class enemy_FollowerShoot : _EnemyShoot {
             // Calls base.shoot, not the override; null results are skipped.
             Transform t = base.shoot();
 
-            delBullet_Follower d;
-
             // Bullet references are kept so checkList and homing can reach them later.
             if (t)
             {
-                d = t.GetComponent<delBullet_Follower>();
-
-                d._gun = this;
+                t.GetComponent<delBullet_Follower>()._gun = this;
 
                 bullets.Add(t);
             }
@@ -89,13 +84,9 @@ public class enemy_FollowerShoot : _EnemyShoot {
         {
             Transform t = base.shoot();
 
-            delBullet_Follower d;
-
             if (t)
             {
-                d = t.GetComponent<delBullet_Follower>();
-
-                d._gun = this;
+                t.GetComponent<delBullet_Follower>()._gun = this;
 
                 bullets.Add(t);
             }
@@ -201,7 +192,7 @@ public class enemy_FollowerShoot : _EnemyShoot {
         // Fire state is only cleared after the full volley; before that, homing just stops.
         if (shootedFlag && transform.parent)
         {
-            if (transform.parent.GetComponent<enemy_FollowerAnim>() && transform.parent.GetComponent<enemy_FollowerAnim>())
+            if (transform.parent.GetComponent<enemy_FollowerAnim>())
             {
                 transform.parent.GetComponent<enemy_FollowerAnim>().flag = true;
                 transform.parent.GetComponent<enemy_FollowerAnim>().notLookDown();

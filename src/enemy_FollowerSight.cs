@@ -14,16 +14,14 @@ public class enemy_FollowerSight : _EnemySight {
     {
         Debug.DrawRay(turnEye.position, turnEye.forward * eyeRange, Color.red);
         // The vector from the eye to the player; distance is updated even when out of range.
-        var relPlayerPos = new Vector3(gameManager.instance.player.transform.position.x, gameManager.instance.player.transform.position.y, gameManager.instance.player.transform.position.z) -
-                            new Vector3(turnEye.position.x, turnEye.position.y, turnEye.position.z);
+        var relPlayerPos = gameManager.instance.player.transform.position - turnEye.position;
         Debug.DrawRay(turnEye.position, relPlayerPos, Color.green);
         distance = relPlayerPos.magnitude;
-        float magn = relPlayerPos.magnitude;
         // While firing, sight checks are skipped and turnAble keeps its last value.
-        if (magn <= eyeRange && !_gun.fireFlag)
+        if (distance <= eyeRange && !_gun.fireFlag)
         {
             // Cosine against the parent's right axis controls whether the eye may turn.
-            cos = Vector3.Dot(relPlayerPos, transform.parent.right) / magn;
+            cos = Vector3.Dot(relPlayerPos, transform.parent.right) / distance;
             if (cos >= allowCos)
             {
                 turnAble = true;
@@ -34,9 +32,9 @@ public class enemy_FollowerSight : _EnemySight {
             }
 
 
-            float b = Vector3.Dot(relPlayerPos, turnEye.forward) / magn;
+            float cosToEye = Vector3.Dot(relPlayerPos, turnEye.forward) / distance;
             // Seen when the player is within 60° of the eye's forward direction (cos > 0.5).
-            if (b > 0.5f)
+            if (cosToEye > 0.5f)
             {
                 return true;
             }

@@ -191,7 +191,7 @@ public class eventsDialog : MonoBehaviour
     void funtion(int val)
     {
         // This bound stops the DIndex + 1 callers from running past the last dialog.
-        if (val < currentEvent.conversation.NumOfDialogs && val < currentEvent.conversation.NumOfDialogs)
+        if (val < currentEvent.conversation.NumOfDialogs)
         {
             if (!currentEvent.conversation.dialogs[val].action.Equals("0"))
             {
@@ -199,7 +199,7 @@ public class eventsDialog : MonoBehaviour
                 switch (currentEvent.conversation.dialogs[val].name)
                 {
                     case "teng":
-                        Debug.Log("fun" + int.Parse(currentEvent.conversation.dialogs[val].action));
+                        Debug.Log("fun" + fun);
                         gameManager.instance.teng.GetComponentInChildren<tengBehavior>().performBehavior(fun);
                         break;
                     case "system":

@@ -198,10 +198,9 @@ public class follower : MonoBehaviour
     /// </summary>
     float getSpeed()
     {
-        float x = target.position.y - transform.position.y;
+        float y = target.position.y - transform.position.y;
         float z = target.position.z - transform.position.z;
-        float speed = Mathf.Sqrt(x * x + z * z);
-        return speed;
+        return Mathf.Sqrt(y * y + z * z);
     }
 
     void Update()

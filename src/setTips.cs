@@ -25,7 +25,6 @@ public class setTips : MonoBehaviour
     public void printInfo(string info)
     {
         gameManager.instance.tipsUI.SetActive(true);
-        gameManager.instance.tipsUI.gameObject.SetActive(true);
         tipsText.text = info;
     }
 

@@ -41,12 +41,10 @@ public class shieldReflect : MonoBehaviour {
 
 	public void _reflect(Vector3 pos, Quaternion rot){
 
-		Rigidbody p_rig = gameManager.instance.player.GetComponent<Rigidbody> ();
-
 		cam.magnifier ();
 		// Reflecting cuts player velocity to a third so the slow-motion moment does not carry the
 		// player away.
-		p_rig.velocity = p_rig.velocity / 3;
+		playerRigid.velocity = playerRigid.velocity / 3;
 
 		shield.shineUp ();
 

@@ -8,10 +8,10 @@ public class camfollow: MonoBehaviour {
     /// <summary>
     /// The values of mode: normal follows (0), stop divorces (1).
     /// </summary>
-    public enum camm { normal, stop }
+    public enum camMode { normal, stop }
     public Transform target;
-    Transform Ptarget;
-    Transform Starget;
+    Transform playerTarget;
+    Transform tengTarget;
 
     //最终的位置
     Vector3 wantedPosition;
@@ -34,8 +34,8 @@ public class camfollow: MonoBehaviour {
     void Start()
     {
         rSlowY = slowY;
-        Ptarget = gameManager.instance.player.transform;
-        Starget = gameManager.instance.teng.transform;
+        playerTarget = gameManager.instance.player.transform;
+        tengTarget = gameManager.instance.teng.transform;
         targetPos = target.position;
         if (followP)
         {
@@ -46,7 +46,7 @@ public class camfollow: MonoBehaviour {
             fllowPlayer();
             // wantedPosition starts at the player position, and LateUpdate offsets y and z from
             // there.
-            wantedPosition = Ptarget.position;
+            wantedPosition = playerTarget.position;
         }
 
         else
@@ -55,19 +55,19 @@ public class camfollow: MonoBehaviour {
             currentY = transform.position.y;
             currentZ = transform.position.z;
             stillFlag = true;
-            mode = 1;
+            mode = (int)camMode.stop;
         }
     }
     public void magnifier()
     {
-        if (target == Ptarget)
+        if (target == playerTarget)
         {
             wantedPosition.x = targetPos.x + addXX;
         }
     }
     public void xReset()
     {
-        if (target.position == Ptarget.position)
+        if (target.position == playerTarget.position)
         {
             wantedPosition.x = targetPos.x + addx;
         }
@@ -86,10 +86,10 @@ public class camfollow: MonoBehaviour {
     {
         switch (mode)
         {
-            case 0:
+            case (int)camMode.normal:
                 follow(); break;
 
-            case 1:divorce();break;
+            case (int)camMode.stop:divorce();break;
         }
     }
     public void move(Transform destination)
@@ -101,14 +101,14 @@ public class camfollow: MonoBehaviour {
         moving = true;
         target = destination;
         stillFlag = false;
-        mode = 0;
+        mode = (int)camMode.normal;
     }
     public void fllowPlayer()
     {
         // This writes the player's position into the target transform, so it moves the target
         // object, not the reference to it.
-        target.position = Ptarget.position;
-        mode = 0;
+        target.position = playerTarget.position;
+        mode = (int)camMode.normal;
     }
     public bool checkMove()
     {
@@ -124,7 +124,7 @@ public class camfollow: MonoBehaviour {
         targetPos = target.position;
         // For other targets the camera aims at the exact position; for either character y and z
         // take offsets and x is left to magnifier/xReset.
-        if (target.position != Ptarget.position && target.position != Starget.position)
+        if (target.position != playerTarget.position && target.position != tengTarget.position)
         {
             wantedPosition = targetPos;
         }

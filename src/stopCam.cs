@@ -59,15 +59,15 @@ public class stopCam : MonoBehaviour {
 		{
 		case mode.right:
 			if(camscript.getWantPos().z-iz >= allow)
-				camscript.mode =(int)camfollow.camm.stop;
+				camscript.mode =(int)camfollow.camMode.stop;
 			else
-				camscript.mode = (int)camfollow.camm.normal;
+				camscript.mode = (int)camfollow.camMode.normal;
 			break;
 		case mode.left:
 			if(-camscript.getWantPos().z+iz >= allow)
-				camscript.mode = (int)camfollow.camm.stop;
+				camscript.mode = (int)camfollow.camMode.stop;
 			else
-				camscript.mode = (int)camfollow.camm.normal;
+				camscript.mode = (int)camfollow.camMode.normal;
 			break;
 		}
 	}

@@ -39,7 +39,7 @@ public class SceneChangeTests
         Assert.Equal(0, Level.scene);
         // near the stopCam marker the camera has held once it would pass `allow` beyond where it saw it
         Transform cam = Level.camera.transform;
-        Assert.Equal((int)camfollow.camm.stop, cam.GetComponent<camfollow>().mode);
+        Assert.Equal((int)camfollow.camMode.stop, cam.GetComponent<camfollow>().mode);
         Assert.True(cam.position.z < Level.player.transform.position.z - 4f);
 
         Game.EndDialog();

@@ -7,12 +7,12 @@ using UnityEngine;
 public class delBullet_eye : MonoBehaviour
 {
     Light l;
-    MeshRenderer tran;
+    MeshRenderer body;
     public Rigidbody bulletBody;
     int originalHardness;
     float bulApl, originalBulApl;
     float parApl, originalParApl;
-    float lI, originalLI;
+    float intensity, originalIntensity;
     public float ldt = 0.1f;
     public float adt = 0.3f;
     public float beginaDelSpeed = 5;
@@ -24,7 +24,7 @@ public class delBullet_eye : MonoBehaviour
     Color parColor;
     public bool delflag, hited, reflectFlag, flag;
     public float delayDel;
-    float pav,pav2,pav3;
+    float bulAplVelocity,parAplVelocity,lightVelocity;
     public bool loopFlag;
     hurt _hurtPlayer;
     public GameObject hurtPar,diePar;
@@ -38,10 +38,10 @@ public class delBullet_eye : MonoBehaviour
         hited = false;
         flag = false;
         l = gameObject.GetComponent<Light>();
-        lI = l.intensity;
-        originalLI = lI;
-        tran = gameObject.GetComponent<MeshRenderer>();
-        color = tran.material.GetColor("_TintColor");
+        intensity = l.intensity;
+        originalIntensity = intensity;
+        body = gameObject.GetComponent<MeshRenderer>();
+        color = body.material.GetColor("_TintColor");
         bulApl = color.a;
         originalBulApl = bulApl;
         bulletBody = GetComponent<Rigidbody>();
@@ -107,13 +107,13 @@ public class delBullet_eye : MonoBehaviour
                 {
                     if (reflectFlag)
                     {
-                        enemy_hurt str = other.gameObject.GetComponent<enemy_hurt>();
-                        str.hurt_enter(gameObject,1);
-                        if (!str.close)
+                        enemy_hurt eyeHurt = other.gameObject.GetComponent<enemy_hurt>();
+                        eyeHurt.hurt_enter(gameObject,1);
+                        if (!eyeHurt.close)
                         {
                             hited = true;
                             showDiePar();
-                            str.hurt_exit(gameObject,1);
+                            eyeHurt.hurt_exit(gameObject,1);
                             delflag = true;
                         }
                     }
@@ -124,10 +124,10 @@ public class delBullet_eye : MonoBehaviour
                     if (reflectFlag)
                     {
                         hited = true;
-                        _EnemyBodyHurt str = other.gameObject.GetComponent<_EnemyBodyHurt>();
-                        str.hurt_enter(gameObject);
+                        _EnemyBodyHurt bodyHurt = other.gameObject.GetComponent<_EnemyBodyHurt>();
+                        bodyHurt.hurt_enter(gameObject);
                         showHurtPar();
-                        str.hurt_exit(gameObject, 0.5f);
+                        bodyHurt.hurt_exit(gameObject, 0.5f);
                         delflag = true;
                     }
                 }
@@ -214,11 +214,11 @@ public class delBullet_eye : MonoBehaviour
         flag = false;
         reflectFlag = false;
         bulletBody.drag = originalDrag;
-        tran.material.SetColor("_TintColor", color);
+        body.material.SetColor("_TintColor", color);
         parBody.material.SetColor("_TintColor", parColor);
         parApl = originalParApl;
         bulApl = originalBulApl;
-        l.intensity = originalLI;
+        l.intensity = originalIntensity;
         bulletBody.velocity = Vector3.zero;
     }
 
@@ -237,14 +237,14 @@ public class delBullet_eye : MonoBehaviour
 
             // Alpha eases to zero over roughly adt seconds; with adt 0.3 the bullet is gone well
             // under a second after fading starts.
-            bulApl = Mathf.SmoothDamp(tran.material.GetColor("_TintColor").a, 0f, ref pav, adt);
-            parApl = Mathf.SmoothDamp(parApl, 0f, ref pav2, adt);
+            bulApl = Mathf.SmoothDamp(body.material.GetColor("_TintColor").a, 0f, ref bulAplVelocity, adt);
+            parApl = Mathf.SmoothDamp(parApl, 0f, ref parAplVelocity, adt);
 
-            tran.material.SetColor("_TintColor", new Color(color.r, color.g, color.b, bulApl));
+            body.material.SetColor("_TintColor", new Color(color.r, color.g, color.b, bulApl));
             parBody.material.SetColor("_TintColor", new Color(parColor.r, parColor.g, parColor.b, parApl));
 
-            lI = Mathf.SmoothDamp(l.intensity, 0f, ref pav3, ldt);
-            if (l) l.intensity = lI;
+            intensity = Mathf.SmoothDamp(l.intensity, 0f, ref lightVelocity, ldt);
+            if (l) l.intensity = intensity;
         }
         // This check runs even when not fading, so a material whose starting alpha is near zero
         // returns to the pool at once.

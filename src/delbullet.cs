@@ -7,16 +7,16 @@ using UnityEngine;
 public class delbullet : MonoBehaviour
 {
     Light l;
-    MeshRenderer tran;
+    MeshRenderer body;
     public float adt = 0.01f;
-    float pa, par;
-    float originalPar, originalPa;
+    float bulApl, parApl;
+    float originalParApl, originalBulApl;
     Color color;
     public bool hited;
 
     public float beginaDelSpeed = 5;
     public float wallPower;
-    float vex;
+    float lightVelocity;
     float originalIntensity;
     Color originalColor;
     Color originalParColor;
@@ -29,14 +29,14 @@ public class delbullet : MonoBehaviour
     /// </summary>
     private void Awake()
     {
-        par = 1;
-        pa = 1;
-        originalPa = pa;
-        originalPar = par;
+        parApl = 1;
+        bulApl = 1;
+        originalBulApl = bulApl;
+        originalParApl = parApl;
         hited = false;
         l = gameObject.GetComponent<Light>();
-        tran = gameObject.GetComponent<MeshRenderer>();
-        color = tran.material.GetColor("_TintColor");
+        body = gameObject.GetComponent<MeshRenderer>();
+        color = body.material.GetColor("_TintColor");
         originalIntensity = l.intensity;
         originalColor = color;
         // Only a direct child named "par" is used; without one, parBody stays null and every later
@@ -59,10 +59,10 @@ public class delbullet : MonoBehaviour
     {
         hited = false;
         l.intensity = originalIntensity;
-        tran.material.SetColor("_TintColor", originalColor);
+        body.material.SetColor("_TintColor", originalColor);
         parBody.material.SetColor("_TintColor", originalParColor);
-        pa = originalPa;
-        par = originalPar;
+        bulApl = originalBulApl;
+        parApl = originalParApl;
         GetComponent<Rigidbody>().velocity = Vector3.zero;
     }
 
@@ -83,13 +83,13 @@ public class delbullet : MonoBehaviour
                 // eye the bullet is not marked hit and keeps flying until the delayed removal.
                 if (other.name == "eye")
                 {
-                    enemy_hurt str = other.gameObject.GetComponent<enemy_hurt>();
-                    str.hurt_enter(gameObject, 1);
-                    if (!str.close)
+                    enemy_hurt eyeHurt = other.gameObject.GetComponent<enemy_hurt>();
+                    eyeHurt.hurt_enter(gameObject, 1);
+                    if (!eyeHurt.close)
                     {
                         hited = true;
                         showDiePar();
-                        str.hurt_exit(gameObject, 1);
+                        eyeHurt.hurt_exit(gameObject, 1);
                     }
                 }
                 else if (other.name == "ChamferCyl001"|| other.name == "weakness")
@@ -103,14 +103,14 @@ public class delbullet : MonoBehaviour
                     {
                         showHurtPar();
                     }
-                    _EnemyBodyHurt str;
+                    _EnemyBodyHurt bodyHurt;
                     // enemyEye_bodyReflsh is checked first so that handler wins when both it and
                     // _EnemyBodyHurt sit on the same object.
                     if(other.gameObject.GetComponent<enemyEye_bodyReflsh>())
-                        str = other.gameObject.GetComponent<enemyEye_bodyReflsh>();
-                    else { str = other.gameObject.GetComponent<_EnemyBodyHurt>(); }
-                    str.hurt_enter(gameObject);
-                    str.hurt_exit(gameObject, 0.5f);
+                        bodyHurt = other.gameObject.GetComponent<enemyEye_bodyReflsh>();
+                    else { bodyHurt = other.gameObject.GetComponent<_EnemyBodyHurt>(); }
+                    bodyHurt.hurt_enter(gameObject);
+                    bodyHurt.hurt_exit(gameObject, 0.5f);
                 }
                     break;
             case "floodAndWall": //射中墙壁，自残
@@ -170,7 +170,7 @@ public class delbullet : MonoBehaviour
     void Update()
     {
         Rigidbody bulletBody = gameObject.GetComponent<Rigidbody>();
-        color = tran.material.GetColor("_TintColor");
+        color = body.material.GetColor("_TintColor");
 
         if (!hited)
         {
@@ -178,12 +178,12 @@ public class delbullet : MonoBehaviour
             // frame leaves a fraction (1-adt)^n, so with adt 0.01 alpha halves in about 69 frames.
             if (bulletBody.velocity.magnitude <= beginaDelSpeed)
             {
-                l.intensity = Mathf.SmoothDamp(l.intensity, 0f, ref vex, 0.1f);
-                pa = Mathf.Lerp(pa, 0f, adt);
-                tran.material.SetColor("_TintColor", new Color(color.r, color.g, color.b, pa));
+                l.intensity = Mathf.SmoothDamp(l.intensity, 0f, ref lightVelocity, 0.1f);
+                bulApl = Mathf.Lerp(bulApl, 0f, adt);
+                body.material.SetColor("_TintColor", new Color(color.r, color.g, color.b, bulApl));
 
-                par = Mathf.Lerp(par, 0f, adt);
-                parBody.material.SetColor("_TintColor", new Color(originalParColor.r, originalParColor.g, originalParColor.b, par));
+                parApl = Mathf.Lerp(parApl, 0f, adt);
+                parBody.material.SetColor("_TintColor", new Color(originalParColor.r, originalParColor.g, originalParColor.b, parApl));
 
                 // color was read before this frame's SetColor, so removal waits one extra frame
                 // after alpha drops below the limit.

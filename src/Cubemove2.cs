@@ -42,7 +42,7 @@ public class Cubemove2 : MonoBehaviour
 
     private hurted_player hurt;
 
-    private Collider momo;
+    private Collider playerCollider;
     public bool momoFLag;
 
 
@@ -72,7 +72,7 @@ public class Cubemove2 : MonoBehaviour
 
         hurt = GetComponentInChildren<hurted_player>();
 
-        momo = GetComponent<Collider>();
+        playerCollider = GetComponent<Collider>();
        
 	}
 
@@ -200,14 +200,14 @@ public class Cubemove2 : MonoBehaviour
                 
                 // Low air friction stops the body from sticking to walls while airborne; ground
                 // values give grip back.
-                momo.material.dynamicFriction = 0;
-                momo.material.staticFriction = 0.1f;
+                playerCollider.material.dynamicFriction = 0;
+                playerCollider.material.staticFriction = 0.1f;
 
             }
             else
             {
-                momo.material.dynamicFriction = 0.3f;
-                momo.material.staticFriction = 1;
+                playerCollider.material.dynamicFriction = 0.3f;
+                playerCollider.material.staticFriction = 1;
             }
             cuberigid.AddForce(transform.forward * value, ForceMode.Acceleration);
         }

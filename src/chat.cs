@@ -12,7 +12,7 @@ public class chat : MonoBehaviour {
     public Material imgApl;
     Color color;
     public Text currentText;
-    float a,b,apl,originalApl;
+    float aplVelocity,fillVelocity,apl,originalApl;
     public float printTime;
     float fillAmount;
     public float delTime;
@@ -24,8 +24,8 @@ public class chat : MonoBehaviour {
     {
         fillAmount = 0;
         process = 0;
-        GameObject can = GameObject.Find("Canvas");
-        foreach( Transform son in can.transform)
+        GameObject canvas = GameObject.Find("Canvas");
+        foreach( Transform son in canvas.transform)
         {
             if(son.name =="Text")
             {
@@ -48,19 +48,19 @@ public class chat : MonoBehaviour {
     public void printImage()
     {
         image.SetActive(true);
-        // a and b hold the SmoothDamp velocities for alpha and fill in fields, so the easing
+        // aplVelocity and fillVelocity hold the SmoothDamp velocities in fields, so the easing
         // carries across frames. printTime and delTime are roughly the seconds to arrive.
-        apl = Mathf.SmoothDamp(apl, originalApl, ref a, printTime);
+        apl = Mathf.SmoothDamp(apl, originalApl, ref aplVelocity, printTime);
         imgApl.color = new Color(color.r, color.g, color.b, apl);
-        fillAmount = Mathf.SmoothDamp(fillAmount, 1, ref b, printTime);
+        fillAmount = Mathf.SmoothDamp(fillAmount, 1, ref fillVelocity, printTime);
         image.GetComponent<Image>().fillAmount = fillAmount;
     }
 
     public void delImage()
     {
-        apl = Mathf.SmoothDamp(apl, 0, ref a, delTime);
+        apl = Mathf.SmoothDamp(apl, 0, ref aplVelocity, delTime);
         imgApl.color = new Color(color.r, color.g, color.b,apl);
-        fillAmount = Mathf.SmoothDamp(fillAmount, 0, ref b, delTime);
+        fillAmount = Mathf.SmoothDamp(fillAmount, 0, ref fillVelocity, delTime);
         image.GetComponent<Image>().fillAmount = fillAmount;
         if(image.GetComponent<Image>().fillAmount<0.001f)
         {

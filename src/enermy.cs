@@ -9,7 +9,7 @@ public class enermy : MonoBehaviour
     public  GameObject backlight;
     public GameObject backparticle;
     public  GameObject bullet;
-    float xVelocity;
+    float gainVelocity;
     public float deathback;
     public int mass;
     public int oriMass;
@@ -37,7 +37,7 @@ public class enermy : MonoBehaviour
         Instantiate(backlight, other.gameObject.transform.position, other.gameObject.transform.localRotation);
     }
 
-    float j;
+    float emissionGain;
 
     void goUp() { up.goUpOn = true; }
 
@@ -68,16 +68,16 @@ public class enermy : MonoBehaviour
             GetComponent<Renderer>().material.SetColor("_EmissionColor", eColor);
             // The emission gain eases toward addBright over about cBright seconds instead of
             // jumping.
-            j = Mathf.SmoothDamp(j, addBright, ref xVelocity, cBright);
+            emissionGain = Mathf.SmoothDamp(emissionGain, addBright, ref gainVelocity, cBright);
         }
         else
         {
             magicOn = false;
             GetComponent<Renderer>().material.SetColor("_DiffuseColor", dColor);
             GetComponent<Renderer>().material.SetColor("_EmissionColor", eColor);
-            j = Mathf.SmoothDamp(j, 0, ref xVelocity, cBright);
+            emissionGain = Mathf.SmoothDamp(emissionGain, 0, ref gainVelocity, cBright);
         }
-        GetComponent<Renderer>().material.SetFloat("_EmissionGain",j);
+        GetComponent<Renderer>().material.SetFloat("_EmissionGain",emissionGain);
 
 
 

@@ -18,15 +18,15 @@ public class explosionText : MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.C))
         {
-            RaycastHit Hit;
-            if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out Hit))
+            RaycastHit hit;
+            if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit))
             {
-                Collider[] cs = Physics.OverlapSphere(Hit.point, r);
-                foreach (Collider c in cs)
+                Collider[] colliders = Physics.OverlapSphere(hit.point, r);
+                foreach (Collider c in colliders)
                 {
                     if (c != null && c.attachedRigidbody != null)
                     {
-                        c.attachedRigidbody.AddExplosionForce(force, Hit.point, r, ups);
+                        c.attachedRigidbody.AddExplosionForce(force, hit.point, r, ups);
                     }
                 }
             }

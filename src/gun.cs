@@ -11,7 +11,7 @@ public class gun : MonoBehaviour
 {
     public Transform shinePos;
     public GameObject bullet;
-    Rigidbody gunbody;
+    Rigidbody playerBody;
     animations2 anim;
     magic hand;
     AudioSource music;
@@ -30,7 +30,7 @@ public class gun : MonoBehaviour
         // The cube list is collected once at Start, so cubes spawned later are never included.
         cubeList.AddRange(GameObject.FindGameObjectsWithTag("cube"));
         anim = gameManager.instance.player.transform.GetComponentInChildren<animations2>();
-        gunbody = gameManager.instance.player.GetComponent<Rigidbody>();
+        playerBody = gameManager.instance.player.GetComponent<Rigidbody>();
         music = gameObject.GetComponent<AudioSource>();
         hand = gameManager.instance.player.GetComponentInChildren<magic>();
     }
@@ -64,10 +64,10 @@ public class gun : MonoBehaviour
         if (numBullet <= 0 || !hand.magicOn || anim.noShoot) return;
         hand.shine();
         music.Play();
-        GameObject f = objectPools.instance.create("gunFire", gunfire, shinePos.position, transform.rotation);
+        GameObject fire = objectPools.instance.create("gunFire", gunfire, shinePos.position, transform.rotation);
         objectPools.instance.create("gunPar", gunPar, shinePos.position, Quaternion.Euler(transform.eulerAngles.x, transform.eulerAngles.y + 180, transform.eulerAngles.z));
         numBullet--;
-        f.transform.parent = magic.transform;
+        fire.transform.parent = magic.transform;
 
         Rigidbody bulletBody = objectPools.instance.create("bullet_player", bullet, transform.position, transform.rotation).GetComponent<Rigidbody>();
         // Reset on a pooled bullet clears any velocity left from its last use before the new force
@@ -76,7 +76,7 @@ public class gun : MonoBehaviour
         //逆向运动
 
         bulletBody.AddForce(-gameObject.transform.forward * shootpowwer, ForceMode.VelocityChange);
-        gunbody.AddForce(gameObject.transform.forward * Back, ForceMode.VelocityChange);
+        playerBody.AddForce(gameObject.transform.forward * Back, ForceMode.VelocityChange);
         anim.delaySB();
         anim._noShoot = true;
     }

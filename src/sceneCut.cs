@@ -7,8 +7,8 @@ public class sceneCut : MonoBehaviour {
     public static sceneCut instance;
     public bool isDone;
     private float alp;
-    private float a;
-    private float b;
+    private float printVelocity;
+    private float delVelocity;
     public float printTime;
     public GameObject image;
 
@@ -59,7 +59,7 @@ public class sceneCut : MonoBehaviour {
         if (cg.alpha < 0.95)
         {
             isDone = false;
-            alp = Mathf.SmoothDamp(alp, 1, ref a,printTime);
+            alp = Mathf.SmoothDamp(alp, 1, ref printVelocity,printTime);
             cg.alpha = alp;
         }
         else
@@ -73,7 +73,7 @@ public class sceneCut : MonoBehaviour {
     void delImage()
     {
         isDone = false;
-        alp = Mathf.SmoothDamp(alp, 0, ref b,printTime);
+        alp = Mathf.SmoothDamp(alp, 0, ref delVelocity,printTime);
         cg.alpha = alp;
         // Below 0.05 the overlay snaps clear and is hidden.
         if (cg.alpha <= 0.05)

@@ -8,7 +8,7 @@ public class specialInicialize : MonoBehaviour
 {
     public float happenProcess = -1f;
     float initialProcess = -1f;
-    float hp;
+    float nextProcess;
 
     public bool endChange;
     public float endProcess;
@@ -17,26 +17,27 @@ public class specialInicialize : MonoBehaviour
 	void Start ()
     {
         // Starts one 0.1 step past happenProcess, e.g. 2.0 gives 2.1.
-        hp = happenProcess + 0.1f;	
+        nextProcess = happenProcess + 0.1f;	
 	}
 	
     public void checkHappened()
     {
-        if(Events.instance.getEvent(hp) == null && endChange)
+        if(Events.instance.getEvent(nextProcess) == null && endChange)
         {
             initialProcess = endProcess;
         }
-        while (Events.instance.getEvent(hp) != null)
+        while (Events.instance.getEvent(nextProcess) != null)
         {
-            if(!Events.instance.getEvent(hp).happened)
+            if(!Events.instance.getEvent(nextProcess).happened)
             {
                 flag = true;
-                initialProcess = hp;
-                // Also moves hp past the chosen event, so a later call starts searching after it.
-                hp += 0.1f;
+                initialProcess = nextProcess;
+                // Also moves nextProcess past the chosen event, so a later call starts searching after
+                // it.
+                nextProcess += 0.1f;
                 break;
             }
-            hp += 0.1f;
+            nextProcess += 0.1f;
         }
         // If every event found has already happened, progress jumps to endProcess.
         if(!flag)

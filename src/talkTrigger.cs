@@ -40,11 +40,11 @@ public class talkTrigger : MonoBehaviour
     {
         // Turns the world position into screen space and then into canvas-local space. The null
         // camera argument is what Unity expects for a Screen Space Overlay canvas.
-        Vector3 div = Camera.main.WorldToScreenPoint(tipPos.transform.position);
-        Vector2 div2;
+        Vector3 screenPos = Camera.main.WorldToScreenPoint(tipPos.transform.position);
+        Vector2 localPos;
         RectTransformUtility.ScreenPointToLocalPointInRectangle(gameManager.instance.MainCanvas.transform as RectTransform,
-            div, null, out div2);
-        tipUI.transform.localPosition = div2;
+            screenPos, null, out localPos);
+        tipUI.transform.localPosition = localPos;
         if (inFlag)
         {
             tipUI.SetActive(true);

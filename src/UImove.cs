@@ -58,15 +58,15 @@ public class UImove : MonoBehaviour {
     void tmoveTo()
     {
         float nz = tengUI.transform.position.z;
-        nz = Mathf.SmoothDamp(nz, tengUIWantedPos[2], ref tvelocity, speed);
+        nz = Mathf.SmoothDamp(nz, tengUIWantedPos.z, ref tvelocity, speed);
         // x and y snap at once; only z is smoothed over about `speed` seconds.
-        tengUI.transform.position = new Vector3(tengUIWantedPos[0], tengUIWantedPos[1], nz);
+        tengUI.transform.position = new Vector3(tengUIWantedPos.x, tengUIWantedPos.y, nz);
     }
     void smoveTo()
     {
         float nz = shiUI.transform.position.z;
-        nz = Mathf.SmoothDamp(nz, shiUIWantedPos[2], ref svelocity, speed);
-        shiUI.transform.position = new Vector3(shiUIWantedPos[0], shiUIWantedPos[1], nz);
+        nz = Mathf.SmoothDamp(nz, shiUIWantedPos.z, ref svelocity, speed);
+        shiUI.transform.position = new Vector3(shiUIWantedPos.x, shiUIWantedPos.y, nz);
     }
     // Update is called once per frame
     void Update ()

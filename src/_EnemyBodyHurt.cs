@@ -25,8 +25,7 @@ public class _EnemyBodyHurt : MonoBehaviour
     private  void Start()
     {
         initialize();
-        GameObject SE = GameObject.Find("bodyHurtSE");
-        hurtSe = SE.GetComponent<AudioSource>();
+        hurtSe = GameObject.Find("bodyHurtSE").GetComponent<AudioSource>();
 
         beHited = false;
     }

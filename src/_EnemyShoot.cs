@@ -31,23 +31,23 @@ public class _EnemyShoot : MonoBehaviour
 
     public virtual Transform shoot()
     {
-        Transform transform=null;
+        Transform shotTransform=null;
         if (shootFlag)
         {
-            var bullets =
+            var bulletBody =
             objectPools.instance.create(key, bullet, this.transform.position, this.transform.rotation).GetComponent<Rigidbody>();
 
            GetComponent<AudioSource>().Play();
 
-            bullets.gameObject.GetComponent<delBullet_eye>().Reset();
+            bulletBody.gameObject.GetComponent<delBullet_eye>().Reset();
 
-           bullets.AddForce(this.transform.forward * shootpower, ForceMode.Acceleration);
+           bulletBody.AddForce(this.transform.forward * shootpower, ForceMode.Acceleration);
 
-            transform = bullets.transform;
+            shotTransform = bulletBody.transform;
 
 
         }
-        return transform;
+        return shotTransform;
     }
 
 

@@ -26,7 +26,7 @@ public class player_amazingCloth : MonoBehaviour
                 hideArea = t.gameObject;
             }
         }
-        handPos = GameObject.Find("_ClothPos").GetComponent<Transform>();
+        handPos = GameObject.Find("_ClothPos").transform;
         gameObject.SetActive(false);
         seen = false;
         expose();

@@ -362,7 +362,7 @@ public static class Level
         var start = opening.AddComponent<setoutEvent>();
         start.initialProcess = 1;
         var delay = opening.AddComponent<showUp>();
-        delay.mode = showUp.m.delay;
+        delay.mode = showUp.showMode.delay;
         delay.delayT = 0.5f;
         delay.oneTime = true;
 
@@ -385,7 +385,7 @@ public static class Level
         var sign = Obj("oldSign", null, new Vector3(0, 1, 6), "_P Box_");
         Rend<MeshRenderer>(sign);
         var signHide = sign.AddComponent<hide>();
-        signHide.mode = hide.m.afterProcess;
+        signHide.mode = hide.hideMode.afterProcess;
         signHide.judgeP = 2;
 
         var entrance = Obj("entrance", null, new Vector3(0, 1, 8));
@@ -396,7 +396,7 @@ public static class Level
         Rend<MeshRenderer>(bridge);
         bridge.AddComponent<cubeFade>().showingT = 0.2f;
         var bridgeShow = bridge.AddComponent<showUp>();
-        bridgeShow.mode = showUp.m.afterProcess;
+        bridgeShow.mode = showUp.showMode.afterProcess;
         bridgeShow.judgeP = 3;
 
         var crossing = Obj("crossing", null, new Vector3(0, 1, 11));
@@ -629,7 +629,7 @@ public static class Level
 
         // an echo of the opening that a later visit removes
         var echo = Obj("introEcho");
-        echo.AddComponent<showUp>().mode = showUp.m.off;
+        echo.AddComponent<showUp>().mode = showUp.showMode.off;
         var cut = echo.AddComponent<delAfterCut>();
         cut.destroy = true;
         cut.judgeP = 1;
@@ -637,7 +637,7 @@ public static class Level
         // the story resumes after the last event that happened; past the last one it is at 6, so that
         // back in scene 0 loadScene (AfterProcess 5) does not send the player here again
         var resume = Obj("resume").AddComponent<setoutEvent>();
-        resume.mode = setoutEvent.m.special;
+        resume.mode = setoutEvent.setoutMode.special;
         resume.min = 1; resume.max = 5;
         resume.endChange = true; resume.endProcess = 6;
     }

@@ -3,12 +3,12 @@ using UnityEngine;
 
 public class cubeFade : MonoBehaviour {
 	
-    public enum m{off, show, hide};
+    public enum fadeMode{off, show, hide};
 	private Renderer cubeMat;                                    // rendered material   
 	private Color c0, c1, c;                                     // color
 	private bool matFlag;
 
-	public m mode;
+	public fadeMode mode;
 
 	public bool matFade = true;
 	public float showingT =0.1f;
@@ -46,7 +46,7 @@ public class cubeFade : MonoBehaviour {
 			c = Color.Lerp (c, c1, showingT);
 			cubeMat.material.SetColor ("_Color", c);
 		} else {
-			mode = m.off;
+			mode = fadeMode.off;
 		}
 	}
 
@@ -62,7 +62,7 @@ public class cubeFade : MonoBehaviour {
 			cubeMat.material.SetColor ("_Color", c);
 		} else {
 			this.gameObject.SetActive(false);
-			mode = m.off;
+			mode = fadeMode.off;
 		}
 	}
 
@@ -72,11 +72,11 @@ public class cubeFade : MonoBehaviour {
 
 			switch (mode) {
 
-			case m.show:
+			case fadeMode.show:
 				showingUp ();
 				break;
 
-			case m.hide:
+			case fadeMode.hide:
 				hiding ();
 				break;
 

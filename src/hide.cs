@@ -9,7 +9,7 @@ public class hide : MonoBehaviour
 {
     public GameObject target;
     public float min, max;
-    public enum m
+    public enum hideMode
     {
         afterProcess,
         moreThanProcess,
@@ -22,7 +22,7 @@ public class hide : MonoBehaviour
     };
 
     public float judgeP = -1;
-    public m mode;
+    public hideMode mode;
 
     bool flag;
     void Awake()
@@ -44,27 +44,27 @@ public class hide : MonoBehaviour
         flag = true;
         switch (mode)
         {
-            case m.afterProcess:
+            case hideMode.afterProcess:
                 hideAfterP();
                 break;
             // Despite its name, equalToP calls hideBeforeP, which hides when progress equals
             // judgeP within 0.001.
-            case m.equalToP:
+            case hideMode.equalToP:
                 hideBeforeP();
                 break;
-            case m.moreThanProcess:
+            case hideMode.moreThanProcess:
                 hideMoreThanP();
                 break;
-            case m.notEqualToP:
+            case hideMode.notEqualToP:
                 hideNotEqualToP();
                 break;
-            case m.outOfEqualRange:
+            case hideMode.outOfEqualRange:
                 hideOutOfEqualRange();
                 break;
-            case m.outOfRange:
+            case hideMode.outOfRange:
                 hideOutOfRange();
                 break;
-            case m.outOrAfter:
+            case hideMode.outOrAfter:
                 hideOutOrAfter();
                 break;
         }
@@ -80,7 +80,7 @@ public class hide : MonoBehaviour
         {
             if (target.GetComponent<cubeFade>())
             {
-                target.GetComponent<cubeFade>().mode = cubeFade.m.hide;
+                target.GetComponent<cubeFade>().mode = cubeFade.fadeMode.hide;
             }
             else { target.SetActive(false); }
             gameObject.SetActive(false);
@@ -89,7 +89,7 @@ public class hide : MonoBehaviour
         {
             if (GetComponent<cubeFade>())
             { 
-                GetComponent<cubeFade>().mode = cubeFade.m.hide;
+                GetComponent<cubeFade>().mode = cubeFade.fadeMode.hide;
             }
             else { gameObject.SetActive(false); }
         }

@@ -7,8 +7,8 @@ using UnityEngine;
 /// </summary>
 public class setoutEvent : MonoBehaviour
 {
-    public enum m { normal,special}
-    public m mode; 
+    public enum setoutMode { normal,special}
+    public setoutMode mode; 
     public float initialProcess;
     public float endProcess=-1;
     public bool endChange;
@@ -40,12 +40,12 @@ public class setoutEvent : MonoBehaviour
         {
             switch (mode)
             {
-                case m.normal:
+                case setoutMode.normal:
                     eventManager.setProcess(initialProcess);
                     gameManager.instance.setProcess("=", initialProcess);
                     gameObject.SetActive(false);
                     break;
-                case m.special:
+                case setoutMode.special:
                     checkHappened();
                     eventManager.setProcess(initialProcess);
                     gameManager.instance.setProcess("=", initialProcess);

@@ -8,8 +8,8 @@ public class showUp : MonoBehaviour
 {
     public GameObject target;
     public float delayT;
-    public m mode;
-    public p pos;
+    public showMode mode;
+    public posMode pos;
     public Transform destination;
     public float min;
     public float max;
@@ -21,7 +21,7 @@ public class showUp : MonoBehaviour
     private bool flag;
     public bool oneTime;
 
-    public enum m
+    public enum showMode
     {
         afterProcess,
         equalToProcess,
@@ -35,7 +35,7 @@ public class showUp : MonoBehaviour
         RangeProcess,
     }
 
-    public enum p
+    public enum posMode
     {
         localP,
         destination
@@ -53,7 +53,7 @@ public class showUp : MonoBehaviour
         flag = true;
         // The height is fixed once here; turnUp reuses dy, so later moves of destination in y are
         // ignored.
-        if (pos == p.destination)
+        if (pos == posMode.destination)
         {
             if (destination)
                 dy = destination.position.y + up;
@@ -67,20 +67,20 @@ public class showUp : MonoBehaviour
 
         switch (mode)
         {
-            case m.delay:
+            case showMode.delay:
                 Invoke("delay", delayT);
                 break;
-            case m.atFirst:
+            case showMode.atFirst:
                 break;
-            case m.off:
+            case showMode.off:
                 break;
-            case m.on:
+            case showMode.on:
                 turnUp();
                 break;
         }
         // Deactivated after scheduling, so the delay Invoke still fires later on this object; the
         // on mode keeps what turnUp showed.
-        gameObject.SetActive(mode == m.on);
+        gameObject.SetActive(mode == showMode.on);
         fun();
     }
 
@@ -93,25 +93,25 @@ public class showUp : MonoBehaviour
         flag = true;
         switch (mode)
         {
-            case m.withFuntion:
+            case showMode.withFuntion:
                 break;
-            case m.afterProcess:
+            case showMode.afterProcess:
                 turnUpAfterP();
                 break;
-            case m.equalToProcess:
+            case showMode.equalToProcess:
                 turnUpBeforeP();
                 break;
-            case m.atFirst:
+            case showMode.atFirst:
                 break;
-            case m.off:
+            case showMode.off:
                 break;
-            case m.floatProcess:
+            case showMode.floatProcess:
                 turnUpWithFloatP();
                 break;
-            case m.afterFloatProcess:
+            case showMode.afterFloatProcess:
                 turnUpAfterFloatP();
                 break;
-            case m.RangeProcess:
+            case showMode.RangeProcess:
                 turnWithRangeP();
                 break;
         }
@@ -128,7 +128,7 @@ public class showUp : MonoBehaviour
     /// </summary>
     public void turnUp()
     {
-        if (pos == p.destination)
+        if (pos == posMode.destination)
         {
             if (destination)
                 gameObject.transform.position = new Vector3(destination.position.x, dy, destination.position.z + right);
@@ -146,7 +146,7 @@ public class showUp : MonoBehaviour
         }
         if (target.GetComponent<cubeFade>())
         {
-            target.GetComponent<cubeFade>().mode = cubeFade.m.show;
+            target.GetComponent<cubeFade>().mode = cubeFade.fadeMode.show;
         }
     }
 

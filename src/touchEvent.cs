@@ -28,7 +28,7 @@ public class touchEvent : MonoBehaviour {
             }
             else
             {
-                GetComponent<cubeFade>().mode = cubeFade.m.hide;
+                GetComponent<cubeFade>().mode = cubeFade.fadeMode.hide;
             }
         }
     }

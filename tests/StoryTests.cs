@@ -75,7 +75,7 @@ public class StoryTests
         Assert.Equal(1.5f, gm.getProcess());
         Assert.False(eventsDialog.startFlag);
         var resume = new GameObject("resume").AddComponent<setoutEvent>();
-        resume.mode = setoutEvent.m.special;
+        resume.mode = setoutEvent.setoutMode.special;
         resume.min = 1; resume.max = 5;
         resume.endChange = true; resume.endProcess = 6; // only event 5 has not happened: the end is not reached
         Engine.Step(2);
@@ -132,14 +132,14 @@ public class StoryTests
         Game.Load(0);
         gameManager gm = gameManager.instance;
         var mark = new GameObject("mark").AddComponent<showUp>();
-        mark.mode = showUp.m.delay;
+        mark.mode = showUp.showMode.delay;
         mark.delayT = 0.1f;
-        mark.pos = showUp.p.destination;
+        mark.pos = showUp.posMode.destination;
         mark.destination = Level.teng.transform;
         mark.up = 1; mark.right = 0.5f;
         float height = Level.teng.transform.position.y + 1;
         var on = new GameObject("on").AddComponent<showUp>();
-        on.mode = showUp.m.on;
+        on.mode = showUp.showMode.on;
         Engine.Step(1);
         Assert.True(on.gameObject.activeSelf);
         Assert.True(gm.stillToTalk);

@@ -14,7 +14,7 @@ public class gun : MonoBehaviour
     Rigidbody playerBody;
     animations2 anim;
     magic hand;
-    AudioSource music;
+    AudioSource shootSE;
     public GameObject magic;
     public GameObject gunfire;
     public GameObject gunPar;
@@ -31,7 +31,7 @@ public class gun : MonoBehaviour
         cubeList.AddRange(GameObject.FindGameObjectsWithTag("cube"));
         anim = gameManager.instance.player.transform.GetComponentInChildren<animations2>();
         playerBody = gameManager.instance.player.GetComponent<Rigidbody>();
-        music = gameObject.GetComponent<AudioSource>();
+        shootSE = gameObject.GetComponent<AudioSource>();
         hand = gameManager.instance.player.GetComponentInChildren<magic>();
     }
     bool checkGoUp()
@@ -63,7 +63,7 @@ public class gun : MonoBehaviour
         // A shot needs ammo, magic in the hand, and animation that allows shooting.
         if (numBullet <= 0 || !hand.magicOn || anim.noShoot) return;
         hand.shine();
-        music.Play();
+        shootSE.Play();
         GameObject fire = objectPools.instance.create("gunFire", gunfire, shinePos.position, transform.rotation);
         objectPools.instance.create("gunPar", gunPar, shinePos.position, Quaternion.Euler(transform.eulerAngles.x, transform.eulerAngles.y + 180, transform.eulerAngles.z));
         numBullet--;

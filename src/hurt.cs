@@ -5,11 +5,11 @@ public class hurt : MonoBehaviour
     public GameObject hurtPar;
     public Transform bulletFace;
     public float back;
-    hurted_player body;
+    hurted_player hurted;
     Rigidbody _rigbody;
     void Start()
     {
-        body = gameManager.instance.player.GetComponentInChildren<hurted_player>();
+        hurted = gameManager.instance.player.GetComponentInChildren<hurted_player>();
         _rigbody = gameManager.instance.player.GetComponent<Rigidbody>();
     }
 
@@ -22,7 +22,7 @@ public class hurt : MonoBehaviour
 
         float power = Mathf.Abs(GetComponent<Rigidbody>().velocity.magnitude);
         _rigbody.AddForce(transform.forward * back * power, ForceMode.Acceleration);
-        body.hurtFlag = true;
+        hurted.hurtFlag = true;
     }
 
 
